@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Enables a rock thrower only while the player is within DistanceFromPlayer, and stops it on
+/// leaving.
+/// </summary>
+public class ScriptDelayFromPlayer : MonoBehaviour {
+
+	public GameObject Player;
+	public GameObject ObjectToDelay;
+	public float DistanceFromPlayer;
+	public bool isRockThrower;
+	public bool CanFunction;
+	
+	// Use this for initialization
+	void Start () {
+
+		CanFunction = false;
+
+		Player = GameObject.FindWithTag("Player");
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+		// At exactly DistanceFromPlayer neither branch runs, so the state stays as it was.
+		if(Vector3.Distance(Player.transform.position, ObjectToDelay.transform.position) < DistanceFromPlayer){
+			if(isRockThrower && !CanFunction){
+				CanFunction = true;
+				ObjectToDelay.GetComponent<RockThrower>().enabled = true;
+				// Start is called by hand because Unity runs it only once; this restarts the throw
+				// loop on each approach.
+				ObjectToDelay.GetComponent<RockThrower>().Start();
+			}
+		}
+		
+		else if(Vector3.Distance(Player.transform.position, ObjectToDelay.transform.position) > DistanceFromPlayer && isRockThrower && CanFunction){
+			CanFunction = false;
+			ObjectToDelay.GetComponent<RockThrower>().enabled = false;
+			// Disabling a component does not stop its coroutines, so they are stopped explicitly.
+			ObjectToDelay.GetComponent<RockThrower>().StopAllCoroutines();
+		}
+	}
+}
