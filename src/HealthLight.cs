@@ -39,6 +39,8 @@ public class HealthLight : MonoBehaviour
 				
 			if (isLight == true)
 			{
+				// A light source touched is where the player comes back when the light runs out.
+				Player.GetComponent<PlayerHealth> ().CheckpointUsed = gameObject;
 				PlayerLightCharger.GetComponent<ParticleSystem> ().enableEmission = true;
 				// Heals about 3 per second. The repeat runs until OnTriggerExit calls
 				// CancelInvoke.

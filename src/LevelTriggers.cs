@@ -34,6 +34,7 @@ public class LevelTriggers : MonoBehaviour {
 	public bool L2Evolve;
 	public bool L2NowIsConvinced;
 
+	public bool L3ACaveIn;
 	public bool L3NPCInTrappedCave;
 	public bool L3NPCUnderRocks;
 	public bool L3NPCHelp;
@@ -218,6 +219,11 @@ public class LevelTriggers : MonoBehaviour {
 		}
 		
 		//Level 3
+		
+		if(hit.gameObject.tag == "Player" && L3ACaveIn) {
+			GameController.GetComponent<GameScriptLevel3>().L3ACaveIn();
+			GetComponent<Collider>().enabled = false;
+		}
 		
 		if(hit.gameObject.tag == "Player" && L3NPCInTrappedCave) {
 			GameController.GetComponent<GameScriptLevel3>().L3NPCInCave();

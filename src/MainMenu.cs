@@ -60,6 +60,7 @@ public class MainMenu : MonoBehaviour
 			AudioListener.volume = 1;
 			VolumeLevel = 100;
 			VolumePercentage.text = VolumeLevel.ToString () + "%";
+			PlayerPrefs.SetFloat ("AudioVolume", VolumeLevel);
 		}
 
 
@@ -249,7 +250,7 @@ public class MainMenu : MonoBehaviour
 
 	/// <summary>
 	/// Toggles the options panel; opening it closes the start screen and credits. The window-mode
-	/// buttons are only toggled when isAndroid is set.
+	/// buttons are only toggled when isWindows is set.
 	/// </summary>
 	public void ButtonOptions ()
 	{
@@ -261,7 +262,7 @@ public class MainMenu : MonoBehaviour
 
 
 		if (isOptions) {
-			if (isAndroid) {
+			if (isWindows) {
 				ButtonWindow.SetActive (false);
 				ButtonFullScreen.SetActive (false);
 			}
@@ -273,7 +274,7 @@ public class MainMenu : MonoBehaviour
 
 
 		} else if (!isOptions) {
-			if (isAndroid) {
+			if (isWindows) {
 				ButtonWindow.SetActive (true);
 				ButtonFullScreen.SetActive (true);
 			}

@@ -1,0 +1,137 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The engine is static state, so the tests run one at a time.
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+/// <summary>
+/// Builds scenes for the tests as the editor would: objects, tags, components and the public fields
+/// that the inspector sets. Every test starts from a reset engine.
+/// </summary>
+public abstract class Scene
+{
+	protected Scene ()
+	{
+		Engine.Reset ();
+		UnityEngine.Random.InitState (7);
+	}
+
+	protected static GameObject Obj (string name, string tag = "Untagged", bool active = true)
+	{
+		GameObject go = new GameObject (name);
+		go.tag = tag;
+		go.SetActive (active);
+		return go;
+	}
+
+	protected static T Add<T> (GameObject go) where T : Component, new()
+	{
+		return go.AddComponent<T> ();
+	}
+
+	protected static GameObject Prefab (string name, string tag = "Untagged")
+	{
+		GameObject go = Obj (name, tag);
+		Engine.Prefab (go);
+		return go;
+	}
+
+	protected static Animation Clips (GameObject go, params string[] names)
+	{
+		Animation animation = go.GetComponent<Animation> () ?? go.AddComponent<Animation> ();
+		foreach (string clip in names)
+			animation.AddClip (new AnimationClip (), clip);
+		return animation;
+	}
+
+	// Gives every public object field that is still empty an object of its own, as a scene does:
+	// arrays get 17 entries, enough for the evolution parts.
+	protected static T Fill<T> (T script) where T : MonoBehaviour
+	{
+		foreach (FieldInfo field in script.GetType ().GetFields (BindingFlags.Instance | BindingFlags.Public)) {
+			if (field.GetValue (script) != null)
+				continue;
+			Type type = field.FieldType;
+			if (type == typeof (GameObject))
+				field.SetValue (script, Obj (field.Name));
+			else if (type == typeof (GameObject[])) {
+				GameObject[] items = new GameObject[17];
+				for (int i = 0; i < items.Length; i++)
+					items [i] = Obj (field.Name + i);
+				field.SetValue (script, items);
+			} else if (type == typeof (Transform))
+				field.SetValue (script, Obj (field.Name).transform);
+			else if (typeof (Component).IsAssignableFrom (type))
+				field.SetValue (script, typeof (GameObject).GetMethod ("AddComponent").MakeGenericMethod (type).Invoke (Obj (field.Name), null));
+			else if (type == typeof (Material))
+				field.SetValue (script, new Material ());
+			else if (type == typeof (AudioClip))
+				field.SetValue (script, new AudioClip ());
+			else if (type == typeof (AudioClip[]))
+				field.SetValue (script, new[] { new AudioClip () });
+		}
+		return script;
+	}
+
+	// The player as the levels hold it: health, movement, body and eyelashes, the light charger and
+	// trail, and the canvas whose fader the health script drives.
+	protected sealed class Player
+	{
+		public GameObject Root = Obj ("Player", "Player");
+		public PlayerHealth Health;
+		public GameObject Body = Obj ("PlayerBody", "PlayerBody");
+		public GameObject Eyelashes = Obj ("Eyelashes", "Eyelashes");
+		public FadeInAndOut Fade;
+		public Image Fader;
+
+		public Player ()
+		{
+			Add<Collider> (Root);
+			Clips (Root, "Idle", "EyesOpen", "EyesClose");
+			Add<AndroidMovement> (Root);
+			Health = Add<PlayerHealth> (Root);
+			Add<Renderer> (Body);
+			Add<Renderer> (Eyelashes);
+			Add<ParticleSystem> (Obj ("PlayerLightCharger", "PlayerLightCharger"));
+			Add<ParticleSystem> (Obj ("PlayerTrail", "PlayerTrail"));
+			GameObject canvas = Obj ("Canvas");
+			Health.CanvasUsed = Add<Canvas> (canvas);
+			Fade = Add<FadeInAndOut> (canvas);
+			Fader = Add<Image> (Obj ("Fader"));
+			Fader.color = Color.clear;
+			Fade.Fader = Fader;
+			Health.Fader = Fader;
+			Health.HealthBar = Obj ("HealthBar");
+			Health.GameOverImage = Obj ("GameOverImage");
+			Health.Quote = Add<Text> (Obj ("Quote"));
+			Health.QuoteBy = Add<Text> (Obj ("QuoteBy"));
+			Health.RespawnEffectPrefab = Prefab ("RespawnEffect");
+		}
+	}
+
+	// Runs the frames until the condition holds, and fails past the time given.
+	protected static void RunUntil (Func<bool> condition, float seconds)
+	{
+		for (float t = 0; !condition (); t += Engine.FrameTime) {
+			Assert.True (t < seconds, "not reached within " + seconds + " s");
+			Engine.Step ();
+		}
+	}
+
+	protected static string Printed (Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter captured = new StringWriter ();
+		Console.SetOut (captured);
+		try {
+			action ();
+		} finally {
+			Console.SetOut (console);
+		}
+		return captured.ToString ();
+	}
+}
