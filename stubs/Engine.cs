@@ -179,6 +179,15 @@ namespace UnityEngine
 			return null;
 		}
 
+		internal static GameObject Find (string name)
+		{
+			foreach (GameObject go in objects) {
+				if (go.name == name && go.activeInHierarchy)
+					return go;
+			}
+			return null;
+		}
+
 		static void Wake (MonoBehaviour b)
 		{
 			b.awoken = true;

@@ -110,6 +110,11 @@ namespace UnityEngine
 			return Engine.FindWithTag (tag);
 		}
 
+		public static GameObject Find (string name)
+		{
+			return Engine.Find (name);
+		}
+
 		// Calls the method on every MonoBehaviour of this object, enabled or not.
 		public void SendMessage (string methodName, object value)
 		{

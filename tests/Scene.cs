@@ -77,6 +77,20 @@ public abstract class Scene
 		return script;
 	}
 
+	// A level's GameController with its script, every field set, and a fader on VirtualJoy.
+	protected static T Level<T> () where T : MonoBehaviour, new()
+	{
+		T level = Add<T> (Obj ("GameController", "GameController"));
+		FieldInfo joy = typeof (T).GetField ("VirtualJoy");
+		if (joy != null) {
+			GameObject canvas = Obj ("VirtualJoy");
+			Add<Canvas> (canvas);
+			Add<FadeInAndOut> (canvas).Fader = Add<Image> (Obj ("JoyFader"));
+			joy.SetValue (level, canvas);
+		}
+		return Fill (level);
+	}
+
 	// The player as the levels hold it: health, movement, body and eyelashes, the light charger and
 	// trail, and the canvas whose fader the health script drives.
 	protected sealed class Player

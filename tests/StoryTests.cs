@@ -1,0 +1,242 @@
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class StoryTests : Scene
+{
+	static readonly Type[] Levels = {
+		typeof (GameScriptLevelDEMO), typeof (GameScriptLevel1), typeof (GameScriptLevel2), typeof (GameScriptLevel3),
+		typeof (GameScriptLevel4), typeof (GameScriptLevel5), typeof (GameScriptLevel6), typeof (GameScriptLevel7),
+		typeof (GameScriptLevel8), typeof (GameScriptLevel9), typeof (GameScriptLevel10)
+	};
+
+	// What each level's scene needs beyond its own fields.
+	static MonoBehaviour BuildLevel (int number)
+	{
+		Obj ("Player", "Player");
+		MonoBehaviour level = (MonoBehaviour)typeof (Scene).GetMethod ("Level", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+			.MakeGenericMethod (Levels [number]).Invoke (null, null);
+		if (level is GameScriptLevel2 two) {
+			Add<Collider> (two.WarpDoorSwitch);
+			Add<Collider> (two.TriggerComplete);
+		}
+		if (level is GameScriptLevel4 four)
+			Door (four.SecretDoorButton);
+		if (level is GameScriptLevel5 five)
+			Add<RandomAnimationPlay> (five.NPCAlive);
+		if (level is GameScriptLevel9 nine) {
+			Add<Collider> (nine.ProcessorSwitchOn);
+			Add<Collider> (nine.ButtonCrystalCannon);
+			Add<CrystalCannon> (nine.ButtonCrystalCannon);
+			Add<AudioSource> (nine.Processor);
+			Add<Rigidbody> (Fill (Add<PunisherProcessor> (nine.Processor)).MysteryBox);
+		}
+		if (level is GameScriptLevel10 ten)
+			Add<CameraShake> (ten.FinalBoss).camTransform = Obj ("Camera").transform;
+		return level;
+	}
+
+	static PuzzleWallDoor Door (GameObject button)
+	{
+		PuzzleWallDoor door = Add<PuzzleWallDoor> (button);
+		door.DoorButton = button;
+		Add<Collider> (button);
+		Add<AudioSource> (button);
+		door.WallDoor = Obj ("WallDoor");
+		Add<AudioSource> (door.WallDoor);
+		return door;
+	}
+
+	static T Field<T> (MonoBehaviour level, string name)
+	{
+		return (T)level.GetType ().GetField (name).GetValue (level);
+	}
+
+	[Theory]
+	[InlineData (0, "00000")]
+	[InlineData (1, "00000")]
+	[InlineData (2, "10000")]
+	[InlineData (3, "10000")]
+	[InlineData (4, "11000")]
+	[InlineData (5, "11100")]
+	[InlineData (6, "11100")]
+	[InlineData (7, "11110")]
+	[InlineData (8, "11110")]
+	[InlineData (9, "11111")]
+	[InlineData (10, "11110")]
+	public void EachLevelRestoresItsStateAndTypesItsOpeningLines (int number, string buttons)
+	{
+		PlayerPrefs.SetFloat ("AudioVolume", 50);
+		PlayerPrefs.SetInt ("Evolution", 1);
+		PlayerPrefs.SetInt ("CurrentLevel", 5);
+		PlayerPrefs.SetInt ("EvolveUnit3", 1);
+		MonoBehaviour level = BuildLevel (number);
+		GameObject[] parts = Field<GameObject[]> (level, "EvolutionParts");
+		GameObject window = Field<GameObject> (level, "TextWindow");
+		Text text = Field<Text> (level, "DialogueText");
+		Engine.Step ();
+
+		Assert.Equal (0.5f, AudioListener.volume);
+		Assert.Equal (new Vector3 (1, 0, 0), Physics.gravity);
+		Assert.Equal (number == 0 ? 5 : number, PlayerPrefs.GetInt ("CurrentLevel"));
+		bool fresh = number <= 1;
+		Assert.Equal (!fresh, parts [2].activeSelf);
+		Assert.False (parts [3].activeSelf);
+		if (fresh) {
+			Assert.Equal (0, PlayerPrefs.GetInt ("Evolution"));
+			Assert.Equal (0, PlayerPrefs.GetInt ("EvolveUnit3"));
+		}
+		string[] names = { "ButtonGravity", "ButtonShockWave", "ButtonDarkShield", "ButtonLightBoost", "ButtonEcholocation" };
+		for (int i = 0; i < names.Length; i++)
+			Assert.True ((buttons [i] == '1') == Field<GameObject> (level, names [i]).activeSelf, names [i]);
+
+		Assert.False (window.activeSelf);
+		Engine.Run (3.8f);
+		Assert.False (window.activeSelf);
+		RunUntil (() => window.activeSelf, 0.3f);
+		Engine.Step ();
+		string line = Field<string> (level, "Message");
+		Assert.InRange (text.text.Length, 1, line.Length - 1);
+		Assert.StartsWith (text.text, line);
+		Engine.Run (2);
+		Assert.Equal (line, text.text);
+		RunUntil (() => !window.activeSelf, 10);
+		RunUntil (() => window.activeSelf, 2);
+		Engine.Run (0.2f);
+		Assert.NotEqual (line, Field<string> (level, "Message"));
+	}
+
+	static GameObject Zone (GameObject controller, string flag, bool active = true)
+	{
+		GameObject zone = Obj (flag + "Zone", "Untagged", active);
+		Add<Collider> (zone);
+		LevelTriggers trigger = Add<LevelTriggers> (zone);
+		trigger.GameController = controller;
+		typeof (LevelTriggers).GetField (flag).SetValue (trigger, true);
+		return zone;
+	}
+
+	[Fact]
+	public void AStoryZonePlaysItsEventOnceAndSwitchesOff ()
+	{
+		GameObject player = Obj ("Player", "Player");
+		Add<Collider> (player);
+		GameObject rock = Obj ("Rock", "Rock");
+		Add<Collider> (rock);
+		GameScriptLevel1 level = Level<GameScriptLevel1> ();
+		GameObject zone = Zone (level.gameObject, "WellDone");
+		Engine.Step ();
+
+		Engine.Contact (rock, zone, "OnTriggerEnter");
+		Assert.True (zone.GetComponent<Collider> ().enabled);
+		Assert.False (level.TextWindow.activeSelf);
+		Engine.Contact (player, zone, "OnTriggerEnter");
+		Assert.False (zone.GetComponent<Collider> ().enabled);
+		Assert.True (level.TextWindow.activeSelf);
+		Assert.Equal ("Well done Young One.", level.Message);
+		Engine.Run (2.1f);
+		Assert.False (level.TextWindow.activeSelf);
+		Engine.Run (3);
+		Assert.False (level.TextWindow.activeSelf);
+	}
+
+	[Fact]
+	public void TheLevel3CaveInZonePlaysItsHint ()
+	{
+		GameObject player = Obj ("Player", "Player");
+		Add<Collider> (player);
+		GameScriptLevel3 level = Level<GameScriptLevel3> ();
+		GameObject zone = Zone (level.gameObject, "L3ACaveIn");
+		Engine.Step ();
+		Engine.Contact (player, zone, "OnTriggerEnter");
+		Assert.False (zone.GetComponent<Collider> ().enabled);
+		Engine.Run (4.1f);
+		Assert.True (level.TextWindow.activeSelf);
+		Assert.Equal ("A pile of rocks block your path, you need to find a way to pass though.", level.Message);
+		Engine.Run (7);
+		Assert.StartsWith ("When this mine was used", level.Message);
+	}
+
+	PortalFunction BuildPortal (Player player, GameObject gameScript)
+	{
+		GameObject portal = Obj ("Portal");
+		Add<Collider> (portal);
+		Add<AudioSource> (portal);
+		PortalFunction function = Add<PortalFunction> (portal);
+		function.GameScript = gameScript;
+		function.WarpingLevelEffect = Prefab ("WarpEffect");
+		function.EvolutionParts = new[] { Obj ("Part0"), Obj ("Part1") };
+		function.CanvasUsed = player.Health.CanvasUsed;
+		function.Fader = player.Fader;
+		GameObject joystick = Obj ("MoveJoystick");
+		function.MoveJoystick = joystick;
+		VirtualJoystick stick = Add<VirtualJoystick> (joystick);
+		stick.HidingButton = Obj ("HideButton");
+		stick.bgImg = Add<Image> (joystick);
+		stick.JoystickImg = Add<Image> (Obj ("Knob"));
+		stick.VirtualJoy = Add<Canvas> (Obj ("VirtualJoy"));
+		return function;
+	}
+
+	[Fact]
+	public void APortalWarpsThePlayerSavesAndLoadsLevelSelect ()
+	{
+		PlayerPrefs.SetInt ("PeopleConvinced", 5);
+		Player player = new Player ();
+		GameScriptLevel2 level = Level<GameScriptLevel2> ();
+		Add<Collider> (level.WarpDoorSwitch);
+		Add<Collider> (level.TriggerComplete);
+		PortalFunction portal = BuildPortal (player, level.gameObject);
+		portal.isLevel2to3 = true;
+		Engine.Step ();
+		level.PeopleConvinced = 3;
+		portal.MoveJoystick.GetComponent<VirtualJoystick> ().InputDirection = new Vector3 (1, 0, 0);
+
+		Engine.Contact (player.Root, portal.gameObject, "OnTriggerEnter");
+		Assert.False (portal.GetComponent<Collider> ().enabled);
+		Assert.Equal (0f, player.Health.CurHealthLossRate);
+		Assert.True (player.Health.FreezeMovement);
+		Assert.False (player.Body.GetComponent<Renderer> ().enabled);
+		Assert.False (player.Eyelashes.GetComponent<Renderer> ().enabled);
+		Assert.Equal (Vector3.zero, portal.MoveJoystick.GetComponent<VirtualJoystick> ().InputDirection);
+		Assert.False (portal.EvolutionParts [0].activeSelf);
+		Assert.NotNull (GameObject.Find ("WarpEffect(Clone)"));
+
+		Engine.Run (1.9f);
+		Assert.False (player.Fade.FadeIntoBlack);
+		Engine.Run (0.2f);
+		Assert.True (player.Fade.FadeIntoBlack);
+		Assert.Equal ("", SceneManager.GetActiveScene ().name);
+		RunUntil (() => SceneManager.GetActiveScene ().name == "LevelSelect", 4);
+		Assert.True (player.Fader.color.a >= 0.95f);
+		Assert.Equal (3, PlayerPrefs.GetInt ("CurrentLevel"));
+		Assert.Equal (8, PlayerPrefs.GetInt ("PeopleConvinced"));
+	}
+
+	[Fact]
+	public void TheLastPortalWinsAtOnceAndTheDemoPortalEndsTheDemo ()
+	{
+		PlayerPrefs.SetInt ("PeopleConvinced", 20);
+		Player player = new Player ();
+		GameScriptLevel9 level = (GameScriptLevel9)BuildLevel (9);
+		PortalFunction last = BuildPortal (player, level.gameObject);
+		last.isLevel10toWin = true;
+		Engine.Step ();
+		level.PeopleConvinced = 2;
+		Engine.Contact (player.Root, last.gameObject, "OnTriggerEnter");
+		Assert.Equal ("WinScene", SceneManager.GetActiveScene ().name);
+		Assert.Equal (10, PlayerPrefs.GetInt ("CurrentLevel"));
+		Assert.Equal (22, PlayerPrefs.GetInt ("PeopleConvinced"));
+		Engine.Step ();
+
+		player = new Player ();
+		PortalFunction demo = BuildPortal (player, Obj ("GameScript"));
+		demo.isDemo = true;
+		Engine.Step ();
+		Engine.Contact (player.Root, demo.gameObject, "OnTriggerEnter");
+		RunUntil (() => SceneManager.GetActiveScene ().name == "DemoEnd", 5);
+		Assert.Equal (22, PlayerPrefs.GetInt ("PeopleConvinced"));
+	}
+}
