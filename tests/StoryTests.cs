@@ -240,3 +240,232 @@ public class StoryTests : Scene
 		Assert.Equal (22, PlayerPrefs.GetInt ("PeopleConvinced"));
 	}
 }
+
+public class LevelStoryTests : Scene
+{
+	static GameObject Zone (GameObject controller, string flag, bool active = true)
+	{
+		GameObject zone = Obj (flag + "Zone", "Untagged", active);
+		Add<Collider> (zone);
+		LevelTriggers trigger = Add<LevelTriggers> (zone);
+		trigger.GameController = controller;
+		typeof (LevelTriggers).GetField (flag).SetValue (trigger, true);
+		return zone;
+	}
+
+	static GameObject Body (string name, string tag)
+	{
+		GameObject go = Obj (name, tag);
+		Add<Collider> (go);
+		return go;
+	}
+
+	[Fact]
+	public void AnAbilityPodUnlocksItsButtonAndLines ()
+	{
+		GameObject player = Body ("Player", "Player");
+		GameScriptLevel3 level = Level<GameScriptLevel3> ();
+		GameObject pod = Obj ("ShockwavePod");
+		Add<Collider> (pod);
+		SpecialAbPod ability = Add<SpecialAbPod> (pod);
+		ability.isShockwave = true;
+		ability.GameScript = level.gameObject;
+		ability.ButtonToUnlock = level.ButtonShockWave;
+		ability.SpecialAbUnlockEffectPrefab = Prefab ("UnlockEffect");
+		Engine.Step ();
+		Assert.False (level.ButtonShockWave.activeSelf);
+
+		Engine.Contact (player, pod, "OnTriggerEnter");
+		Engine.Step ();
+		Assert.True (level.ButtonShockWave.activeSelf);
+		Assert.True (pod == null);
+		Assert.NotNull (GameObject.Find ("UnlockEffect(Clone)"));
+		Engine.Run (1.1f);
+		Assert.True (level.TextWindow.activeSelf);
+		Assert.Equal ("Special Ability Unlocked:  'Shockwave'.", level.Message);
+	}
+
+	[Fact]
+	public void AShockwaveOnTheLevel4EvolutionPodSwapsTheSecretTriggers ()
+	{
+		GameScriptLevel4 level = Level<GameScriptLevel4> ();
+		PuzzleWallDoorFor (level);
+		GameObject pod = level.EvolutionPodSecret;
+		Add<Collider> (pod);
+		GettingSomethingTask task = Add<GettingSomethingTask> (pod);
+		task.GameScript = level.gameObject;
+		task.isEvolutionPod = true;
+		GameObject shock = Body ("ShockCollider", "ShockCollider");
+		GameObject player = Body ("Player", "Player");
+		Engine.Run (4.1f);
+		Assert.True (level.TriggerSecretTask.activeSelf);
+		Assert.False (level.TriggerSecretOpening.activeSelf);
+		pod.SetActive (true);
+
+		Engine.Contact (player, pod, "OnTriggerEnter");
+		Assert.True (level.TriggerSecretTask.activeSelf);
+		Engine.Contact (shock, pod, "OnTriggerEnter");
+		Assert.False (level.TriggerSecretTask.activeSelf);
+		Assert.True (level.TriggerSecretOpening.activeSelf);
+	}
+
+	static PuzzleWallDoor PuzzleWallDoorFor (GameScriptLevel4 level)
+	{
+		PuzzleWallDoor door = Add<PuzzleWallDoor> (level.SecretDoorButton);
+		door.DoorButton = level.SecretDoorButton;
+		Add<Collider> (level.SecretDoorButton);
+		Add<AudioSource> (level.SecretDoorButton);
+		door.WallDoor = Obj ("SecretWall");
+		Add<AudioSource> (door.WallDoor);
+		door.isOnX = true;
+		door.OpenedPosition = -0.5f;
+		return door;
+	}
+
+	[Fact]
+	public void Level2HelpersWarpOntoTheSwitchesAndOpenTheExit ()
+	{
+		GameObject player = Body ("Player", "Player");
+		GameScriptLevel2 level = Level<GameScriptLevel2> ();
+		Add<Collider> (level.WarpDoorSwitch);
+		Add<Collider> (level.TriggerComplete);
+		GameObject[] helpers = { level.Trigger1, level.Trigger2, level.Trigger3, level.Trigger4 };
+		GameObject[] units = { level.Unit1, level.Unit2, level.Unit3, level.Unit4 };
+		Transform[] spots = { level.Location1, level.Location2, level.Location3, level.Location4 };
+		for (int i = 0; i < 4; i++) {
+			Add<Collider> (helpers [i]);
+			LevelTriggers trigger = Add<LevelTriggers> (helpers [i]);
+			trigger.GameController = level.gameObject;
+			trigger.L2NPCHelp = true;
+			spots [i].position = new Vector3 (i + 1, 0, 5);
+		}
+		level.AllOriginalTriggers = helpers;
+		GameObject complete = Zone (level.gameObject, "L2MissionComplete");
+		for (int i = 0; i < 4; i++) {
+			Add<Collider> (level.NowConvincedTriggers [i]);
+			LevelTriggers trigger = Add<LevelTriggers> (level.NowConvincedTriggers [i]);
+			trigger.GameController = level.gameObject;
+			trigger.L2NowIsConvinced = true;
+		}
+		Engine.Run (4.1f);
+		Assert.False (level.WarpDoorSwitch.GetComponent<Collider> ().enabled);
+		Assert.False (level.NowConvincedTriggers [0].activeSelf);
+
+		Engine.Contact (player, helpers [0], "OnTriggerEnter");
+		Assert.Equal (1, level.PeopleConvinced);
+		Engine.Run (10.6f);
+		Assert.Equal (spots [0].position, units [0].transform.position);
+		Assert.Equal (Vector3.zero, units [1].transform.position);
+		Assert.False (level.WarpDoorSwitch.GetComponent<Collider> ().enabled);
+		Assert.True (level.VirtualJoy.GetComponent<FadeInAndOut> ().FadeIntoGame);
+
+		for (int i = 1; i < 4; i++)
+			Engine.Contact (player, helpers [i], "OnTriggerEnter");
+		Assert.Equal (4, level.PeopleConvinced);
+		Engine.Run (10);
+		Assert.True (level.VirtualJoy.GetComponent<FadeInAndOut> ().FadeIntoBlack);
+		Engine.Run (0.6f);
+		for (int i = 0; i < 4; i++)
+			Assert.Equal (spots [i].position, units [i].transform.position);
+		Assert.True (level.WarpDoorSwitch.GetComponent<Collider> ().enabled);
+		Assert.True (level.TriggerComplete.GetComponent<Collider> ().enabled);
+
+		Engine.Contact (player, complete, "OnTriggerEnter");
+		Assert.True (level.NowConvincedTriggers [0].activeSelf);
+		Assert.False (helpers [0].GetComponent<Collider> ().enabled);
+		Engine.Step ();
+		Engine.Contact (player, level.NowConvincedTriggers [2], "OnTriggerEnter");
+		Assert.Equal (5, level.PeopleConvinced);
+		Engine.Run (8.6f);
+		Assert.Equal (new Vector3 (3.1f, 0.2f, 5.2f), level.WaitingUnit3.transform.position);
+		Assert.Equal (Vector3.zero, level.WaitingUnit1.transform.position);
+	}
+
+	[Fact]
+	public void Level4SecretDoorOpensOnceThePodIsReported ()
+	{
+		GameObject player = Body ("Player", "Player");
+		GameScriptLevel4 level = Level<GameScriptLevel4> ();
+		PuzzleWallDoor door = PuzzleWallDoorFor (level);
+		Add<Collider> (level.TriggerSecretTask);
+		LevelTriggers task = Add<LevelTriggers> (level.TriggerSecretTask);
+		task.GameController = level.gameObject;
+		task.L4SecretTask = true;
+		Add<Collider> (level.TriggerSecretOpening);
+		LevelTriggers found = Add<LevelTriggers> (level.TriggerSecretOpening);
+		found.GameController = level.gameObject;
+		found.L4SecretFound = true;
+		Engine.Run (4.1f);
+		Assert.False (level.SecretRocks [0].activeSelf);
+		Assert.False (level.EvolutionPodSecret.activeSelf);
+
+		Engine.Contact (player, level.TriggerSecretTask, "OnTriggerEnter");
+		Assert.True (level.SecretRocks [0].activeSelf);
+		Assert.True (level.EvolutionPodSecret.activeSelf);
+		level.L4ActivateSecretTrig ();
+		Engine.Contact (player, level.TriggerSecretOpening, "OnTriggerEnter");
+		Engine.Run (15.6f);
+		Assert.True (level.VirtualJoy.GetComponent<FadeInAndOut> ().FadeIntoBlack);
+		Assert.True (level.NPCUnitSecret.activeSelf);
+		Engine.Run (2);
+		Assert.False (level.NPCUnitSecret.activeSelf);
+		Assert.False (level.EvolutionPodSecret.activeSelf);
+		Assert.False (door.isOpeningDoor);
+		Engine.Run (4.5f);
+		Assert.True (door.isOpeningDoor);
+		Engine.Run (6);
+		Assert.False (door.isOpeningDoor);
+		Assert.InRange (door.WallDoor.transform.position.x, -0.51f, -0.5f);
+	}
+
+	[Fact]
+	public void Level5BurialUnlocksInOrderAndEndsAtTheGrave ()
+	{
+		Player player = new Player ();
+		GameObject shock = Body ("ShockCollider", "ShockCollider");
+		GameScriptLevel5 level = Level<GameScriptLevel5> ();
+		Clips (level.NPCAlive, "EyesOpen", "EyesClose", "Blink");
+		Add<RandomAnimationPlay> (level.NPCAlive);
+		GameObject alive = Zone (level.gameObject, "L5NPCFoundAlive");
+		Add<Collider> (level.TriggerNPCAlive);
+		Add<LevelTriggers> (level.TriggerNPCAlive).L5NPCFoundTalk = true;
+		level.TriggerNPCAlive.GetComponent<LevelTriggers> ().GameController = level.gameObject;
+		string[] flags = { "L5NPCBurySpot", "L5NPCTell", "L5NPCThankYou" };
+		GameObject[] steps = { level.TriggerNPCBurySpot, level.TriggerNPCTell, level.TriggerNPCThankYou };
+		for (int i = 0; i < 3; i++) {
+			Add<Collider> (steps [i]);
+			LevelTriggers trigger = Add<LevelTriggers> (steps [i]);
+			trigger.GameController = level.gameObject;
+			typeof (LevelTriggers).GetField (flags [i]).SetValue (trigger, true);
+		}
+		level.NPCBuryPosition.transform.position = new Vector3 (3, 0, 3);
+		level.PlayerBuryPosition.transform.position = new Vector3 (2, 0, 3);
+		Engine.Step ();
+		Assert.False (level.TriggerNPCAlive.activeSelf);
+		Assert.False (level.NPCAlive.GetComponent<RandomAnimationPlay> ().enabled);
+
+		Engine.Contact (player.Root, alive, "OnTriggerEnter");
+		Engine.Run (1.4f);
+		Assert.True (level.TriggerNPCAlive.activeSelf);
+		Engine.Contact (player.Root, level.TriggerNPCAlive, "OnTriggerEnter");
+		Assert.False (level.TriggerNPCBurySpot.activeSelf);
+		Engine.Contact (shock, level.TriggerNPCAlive, "OnTriggerEnter");
+		Engine.Run (0.6f);
+		Assert.True (level.TriggerNPCBurySpot.activeSelf);
+		Engine.Contact (player.Root, level.TriggerNPCBurySpot, "OnTriggerEnter");
+		Assert.True (level.TriggerNPCTell.activeSelf);
+		Engine.Contact (player.Root, level.TriggerNPCTell, "OnTriggerEnter");
+		Assert.True (level.TriggerNPCThankYou.activeSelf);
+		Engine.Run (24.1f);
+		Assert.Equal (new Vector3 (3, 0, 3), level.NPCAlive.transform.position);
+
+		player.Health.CurHealth = 50;
+		Engine.Contact (player.Root, level.TriggerNPCThankYou, "OnTriggerEnter");
+		Assert.Equal (65f, player.Health.CurHealth, 1);
+		Engine.Run (7.1f);
+		Assert.Equal (new Vector3 (2, 0, 3), player.Root.transform.position);
+		Assert.False (level.NPCAlive.activeSelf);
+		Assert.True (level.NPCGraveStone.activeSelf);
+		Assert.True (level.EnchantmentReward.activeSelf);
+	}
+}
