@@ -71,6 +71,8 @@ public abstract class Scene
 				field.SetValue (script, new Material ());
 			else if (type == typeof (AudioClip))
 				field.SetValue (script, new AudioClip ());
+			else if (type == typeof (System.Collections.Generic.List<GameObject>))
+				field.SetValue (script, new System.Collections.Generic.List<GameObject> ());
 			else if (type == typeof (AudioClip[]))
 				field.SetValue (script, new[] { new AudioClip () });
 		}
