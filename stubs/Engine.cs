@@ -179,6 +179,11 @@ namespace UnityEngine
 			return null;
 		}
 
+		internal static GameObject[] FindAll (string tag)
+		{
+			return objects.FindAll (go => go.tag == tag && go.activeInHierarchy).ToArray ();
+		}
+
 		internal static GameObject Find (string name)
 		{
 			foreach (GameObject go in objects) {

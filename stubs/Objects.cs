@@ -115,6 +115,11 @@ namespace UnityEngine
 			return Engine.Find (name);
 		}
 
+		public static GameObject[] FindGameObjectsWithTag (string tag)
+		{
+			return Engine.FindAll (tag);
+		}
+
 		// Calls the method on every MonoBehaviour of this object, enabled or not.
 		public void SendMessage (string methodName, object value)
 		{
