@@ -93,7 +93,6 @@ namespace UnityEngine
 		public float volume = 1;
 		public bool loop;
 		public bool isPlaying;
-		public AudioClip lastOneShot;
 
 		public void Play ()
 		{
@@ -107,7 +106,6 @@ namespace UnityEngine
 
 		public void PlayOneShot (AudioClip clip)
 		{
-			lastOneShot = clip;
 		}
 	}
 

@@ -324,7 +324,7 @@ namespace UnityEngine
 		{
 			for (Type type = from.GetType (); type != typeof (MonoBehaviour); type = type.BaseType) {
 				foreach (FieldInfo field in type.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (field.IsNotSerialized || !(field.IsPublic || field.IsDefined (typeof (SerializeField))))
+					if (!field.IsPublic && !field.IsDefined (typeof (SerializeField)))
 						continue;
 					field.SetValue (to, CopyValue (field.GetValue (from), map));
 				}

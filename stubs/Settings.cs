@@ -9,11 +9,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime;
 		public static float timeScale = 1;
-
-		public static float time
-		{
-			get { return (float)Engine.time; }
-		}
 	}
 
 	public static class Physics
@@ -43,11 +38,6 @@ namespace UnityEngine
 		public static void SetFloat (string key, float value)
 		{
 			values [key] = value;
-		}
-
-		public static bool HasKey (string key)
-		{
-			return values.ContainsKey (key);
 		}
 
 		public static void DeleteAll ()
@@ -86,11 +76,6 @@ namespace UnityEngine
 	public static class QualitySettings
 	{
 		internal static int level = 2;
-
-		public static int GetQualityLevel ()
-		{
-			return level;
-		}
 
 		public static void IncreaseLevel (bool applyExpensiveChanges)
 		{

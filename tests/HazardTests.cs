@@ -3,13 +3,6 @@ using Xunit;
 
 public class HazardTests : Scene
 {
-	static GameObject Body (string name, string tag = "Untagged")
-	{
-		GameObject go = Obj (name, tag);
-		Add<Collider> (go);
-		return go;
-	}
-
 	static PuzzleWallDoor Button (GameObject wall)
 	{
 		GameObject button = Body ("Button");

@@ -5,22 +5,6 @@ using Xunit;
 
 public class LevelTests : Scene
 {
-	static GameObject Body (string name, string tag = "Untagged")
-	{
-		GameObject go = Obj (name, tag);
-		Add<Collider> (go);
-		return go;
-	}
-
-	static GameObject Zone (GameObject controller, string flag)
-	{
-		GameObject zone = Body (flag + "Zone");
-		LevelTriggers trigger = Add<LevelTriggers> (zone);
-		trigger.GameController = controller;
-		typeof (LevelTriggers).GetField (flag).SetValue (trigger, true);
-		return zone;
-	}
-
 	static GameObject Lightning (string name)
 	{
 		GameObject source = Obj (name);

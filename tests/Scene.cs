@@ -33,6 +33,36 @@ public abstract class Scene
 		return go.AddComponent<T> ();
 	}
 
+	// An object with a collider, that contacts reach.
+	protected static GameObject Body (string name, string tag = "Untagged")
+	{
+		GameObject go = Obj (name, tag);
+		Add<Collider> (go);
+		return go;
+	}
+
+	// A story zone with one flag ticked, calling the level script on the controller.
+	protected static GameObject Zone (GameObject controller, string flag)
+	{
+		GameObject zone = Body (flag + "Zone");
+		LevelTriggers trigger = Add<LevelTriggers> (zone);
+		trigger.GameController = controller;
+		typeof (LevelTriggers).GetField (flag).SetValue (trigger, true);
+		return zone;
+	}
+
+	// A button's PuzzleWallDoor and the wall it moves.
+	protected static PuzzleWallDoor Door (GameObject button)
+	{
+		PuzzleWallDoor door = Add<PuzzleWallDoor> (button);
+		door.DoorButton = button;
+		Add<Collider> (button);
+		Add<AudioSource> (button);
+		door.WallDoor = Obj ("WallDoor");
+		Add<AudioSource> (door.WallDoor);
+		return door;
+	}
+
 	protected static GameObject Prefab (string name, string tag = "Untagged")
 	{
 		GameObject go = Obj (name, tag);

@@ -38,17 +38,6 @@ public class StoryTests : Scene
 		return level;
 	}
 
-	static PuzzleWallDoor Door (GameObject button)
-	{
-		PuzzleWallDoor door = Add<PuzzleWallDoor> (button);
-		door.DoorButton = button;
-		Add<Collider> (button);
-		Add<AudioSource> (button);
-		door.WallDoor = Obj ("WallDoor");
-		Add<AudioSource> (door.WallDoor);
-		return door;
-	}
-
 	static T Field<T> (MonoBehaviour level, string name)
 	{
 		return (T)level.GetType ().GetField (name).GetValue (level);
@@ -106,16 +95,6 @@ public class StoryTests : Scene
 		RunUntil (() => window.activeSelf, 2);
 		Engine.Run (0.2f);
 		Assert.NotEqual (line, Field<string> (level, "Message"));
-	}
-
-	static GameObject Zone (GameObject controller, string flag, bool active = true)
-	{
-		GameObject zone = Obj (flag + "Zone", "Untagged", active);
-		Add<Collider> (zone);
-		LevelTriggers trigger = Add<LevelTriggers> (zone);
-		trigger.GameController = controller;
-		typeof (LevelTriggers).GetField (flag).SetValue (trigger, true);
-		return zone;
 	}
 
 	[Fact]
@@ -243,23 +222,6 @@ public class StoryTests : Scene
 
 public class LevelStoryTests : Scene
 {
-	static GameObject Zone (GameObject controller, string flag, bool active = true)
-	{
-		GameObject zone = Obj (flag + "Zone", "Untagged", active);
-		Add<Collider> (zone);
-		LevelTriggers trigger = Add<LevelTriggers> (zone);
-		trigger.GameController = controller;
-		typeof (LevelTriggers).GetField (flag).SetValue (trigger, true);
-		return zone;
-	}
-
-	static GameObject Body (string name, string tag)
-	{
-		GameObject go = Obj (name, tag);
-		Add<Collider> (go);
-		return go;
-	}
-
 	[Fact]
 	public void AnAbilityPodUnlocksItsButtonAndLines ()
 	{
@@ -311,12 +273,7 @@ public class LevelStoryTests : Scene
 
 	static PuzzleWallDoor PuzzleWallDoorFor (GameScriptLevel4 level)
 	{
-		PuzzleWallDoor door = Add<PuzzleWallDoor> (level.SecretDoorButton);
-		door.DoorButton = level.SecretDoorButton;
-		Add<Collider> (level.SecretDoorButton);
-		Add<AudioSource> (level.SecretDoorButton);
-		door.WallDoor = Obj ("SecretWall");
-		Add<AudioSource> (door.WallDoor);
+		PuzzleWallDoor door = Door (level.SecretDoorButton);
 		door.isOnX = true;
 		door.OpenedPosition = -0.5f;
 		return door;
