@@ -36,11 +36,6 @@ namespace UnityEngine
 		{
 			return new Vector3 (v.x, v.y, 0);
 		}
-
-		public override string ToString ()
-		{
-			return string.Format (CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
-		}
 	}
 
 	public struct Vector3
@@ -119,11 +114,6 @@ namespace UnityEngine
 		public static Vector3 operator - (Vector3 a, Vector3 b)
 		{
 			return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z);
-		}
-
-		public static Vector3 operator - (Vector3 a)
-		{
-			return new Vector3 (-a.x, -a.y, -a.z);
 		}
 
 		public static Vector3 operator * (Vector3 a, float d)
