@@ -153,11 +153,20 @@ public class PlayerTests : Scene
 		Assert.Equal (0.707f, joystick.Stick.InputDirection.z, 3);
 		Assert.Equal (-21.2f, Angle (player.Root.transform.forward), 1);
 
+		float x = player.Root.transform.position.x;
 		joystick.Drag (850, 100);
 		Assert.True (joystick.Stick.PlayerRotated);
 		Assert.True (joystick.Stick.isStealth);
-		joystick.Drag (1000, 100);
-		Assert.False (joystick.Stick.PlayerRotated);
+		Engine.Run (0.2f);
+		Assert.True (player.Root.transform.position.x < x);
+		// Held on the left the player keeps moving left; back on the right it moves right again.
+		foreach (float side in new float[] { 850, 850, 1000, 1000, 1000 }) {
+			x = player.Root.transform.position.x;
+			joystick.Drag (side, 100);
+			Assert.Equal (side < 1000, joystick.Stick.PlayerRotated);
+			Engine.Run (0.2f);
+			Assert.Equal (side < 1000, player.Root.transform.position.x < x);
+		}
 
 		joystick.Stick.OnPointerUp (new PointerEventData ());
 		Assert.Equal (Vector3.zero, joystick.Stick.InputDirection);
