@@ -69,7 +69,10 @@ public class RocksToBreak : MonoBehaviour {
 		RockToRemove.GetComponent<AudioSource>().pitch = Random.Range (1f, 1.2f);
 		RockToRemove.GetComponent<AudioSource>().PlayOneShot(RockSoundSelected);
 
+		// Released for real: the rock falls under the level's gravity, so DestroyOverDistance can
+		// remove it once it is far from where it rested.
 		rb.isKinematic = false;
+		rb.useGravity = true;
 
 		rb.AddTorque(transform.up * (Random.Range(-150, 150)));
 		rb.AddTorque(transform.right * (Random.Range(-150, 150)));

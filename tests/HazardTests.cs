@@ -144,20 +144,21 @@ public class HazardTests : Scene
 		GameObject rock = Body ("Rock");
 		Add<Rigidbody> (rock);
 		Add<AudioSource> (rock);
-		Add<DestroyOverDistance> (rock).MaxDistance = 5;
+		Add<DestroyOverDistance> (rock).MaxDistance = 1;
 		Add<DestroyOverTime> (rock).LifeTime = 3;
 		RocksToBreak breakable = Add<RocksToBreak> (rock);
 		breakable.isHidingObject = true;
 		breakable.isHidingLight = true;
 		breakable.OriginalScale = 1;
 		breakable.ObjectToHide = Obj ("HiddenLight");
+		Physics.gravity = new Vector3 (1, 0, 0);
 		Engine.Step ();
 		Assert.False (breakable.ObjectToHide.activeSelf);
 		Assert.Equal (0.1f, breakable.ObjectToHide.transform.localScale.x);
 		Assert.True (rock.GetComponent<Rigidbody> ().isKinematic);
 		Assert.False (rock.GetComponent<DestroyOverTime> ().enabled);
 		Engine.Run (5);
-		Assert.True (rock != null);
+		Assert.Equal (Vector3.zero, rock.transform.position);
 
 		Engine.Contact (shock, rock, "OnTriggerEnter");
 		Engine.Run (0.35f);
@@ -168,11 +169,11 @@ public class HazardTests : Scene
 		Assert.True (rock.GetComponent<DestroyOverTime> ().enabled);
 		Engine.Run (0.2f);
 		Assert.Equal (1.1f, breakable.ObjectToHide.transform.localScale.x, 3);
-		Engine.Run (1.5f);
-		Assert.Equal (1.1f, breakable.ObjectToHide.transform.localScale.x, 3);
-		Assert.True (rock != null);
+		Assert.True (rock.transform.position.x > 0);
+		// Falling along the level's gravity, it lies past MaxDistance before its LifeTime is up.
 		Engine.Run (1.5f);
 		Assert.True (rock == null);
+		Assert.Equal (1.1f, breakable.ObjectToHide.transform.localScale.x, 3);
 		Assert.True (breakable.ObjectToHide != null);
 	}
 
