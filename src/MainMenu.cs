@@ -178,6 +178,8 @@ public class MainMenu : MonoBehaviour
             StartingScreen.SetActive(false);
             ButtonWindow.SetActive(false);
             ButtonFullScreen.SetActive(false);
+            isOptions = false;
+            isCredits = false;
             StartingScreen.SetActive(true);
         }
 

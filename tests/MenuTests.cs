@@ -104,6 +104,12 @@ public class MenuTests : Scene
 		Assert.Equal (3, menu.QualityNumber);
 		Assert.Equal ("HIGH", menu.TextQuality.text);
 
+		menu.ButtonStart ();
+		Assert.False (menu.ButtonVolumeInc.activeSelf);
+		menu.ButtonBack ();
+		menu.ButtonOptions ();
+		Assert.True (menu.ButtonVolumeInc.activeSelf);
+		Assert.True (menu.ButtonQualityInc.activeSelf);
 		menu.ButtonOptions ();
 		Assert.False (menu.ButtonVolumeInc.activeSelf);
 		Assert.False (menu.ButtonQualityInc.activeSelf);
@@ -172,6 +178,10 @@ public class MenuTests : Scene
 		Assert.False (menu.isOptions);
 		Assert.False (menu.ButtonVolumeInc.activeSelf);
 		Assert.False (menu.ButtonWindow.activeSelf);
+		menu.ButtonStart ();
+		menu.ButtonBack ();
+		menu.ButtonCredits ();
+		Assert.True (menu.PlayerLogo.activeSelf);
 		menu.ButtonCredits ();
 		Assert.False (menu.PlayerLogo.activeSelf);
 
