@@ -36,8 +36,8 @@ public class GameScriptLevel1 : MonoBehaviour
 		Message = DialogueText.text;
 		//set volume
 		AudioListener.volume = 1;
-		// GetFloat returns 0 when "AudioVolume" was never saved, so a first run starts muted.
-		VolumeLevel = PlayerPrefs.GetFloat("AudioVolume");
+		// A first run with no saved "AudioVolume" plays at full volume, as the menu does.
+		VolumeLevel = PlayerPrefs.GetFloat("AudioVolume", 100);
 		// The saved volume is treated as a 0 to 100 percentage. For example, 75 becomes 0.75 for
 		// AudioListener.
 		AudioListener.volume = VolumeLevel / 100;

@@ -30,9 +30,9 @@ namespace UnityEngine
 			values [key] = value;
 		}
 
-		public static float GetFloat (string key)
+		public static float GetFloat (string key, float defaultValue = 0)
 		{
-			return values.TryGetValue (key, out object value) && value is float f ? f : 0;
+			return values.TryGetValue (key, out object value) && value is float f ? f : defaultValue;
 		}
 
 		public static void SetFloat (string key, float value)

@@ -128,6 +128,12 @@ public class MenuTests : Scene
 	[Fact]
 	public void AFreshProfileKeepsFullVolumeInTheFirstLevel ()
 	{
+		// Started straight from the first level, with no volume saved yet.
+		Fill (Add<GameScriptLevel1> (Obj ("GameController", "GameController")));
+		Engine.Step ();
+		Assert.Equal (1f, AudioListener.volume);
+		SceneManager.LoadScene ("MainMenu");
+
 		MainMenu menu = BuildMenu ();
 		Engine.Step ();
 		menu.ButtonStartStart ();
