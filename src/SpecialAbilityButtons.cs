@@ -114,7 +114,9 @@ public class SpecialAbilityButtons : MonoBehaviour {
 
 	public void ButtonSlowGravity()
 	{
-		StartCoroutine (SlowingDownGravity ());
+		// A new cast replaces one still running, so the earlier one cannot restore gravity early.
+		StopCoroutine ("SlowingDownGravity");
+		StartCoroutine ("SlowingDownGravity");
 	}
 
 	void SlowGravityProgressBar()
@@ -203,7 +205,9 @@ public class SpecialAbilityButtons : MonoBehaviour {
 
 	public void ButtonDarkShield()
 	{
-		StartCoroutine (DarkShield ());
+		// A new cast replaces one still running, so the earlier one cannot end the shield early.
+		StopCoroutine ("DarkShield");
+		StartCoroutine ("DarkShield");
 	}
 
 	void DarkShieldProgressBar()

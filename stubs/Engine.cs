@@ -30,6 +30,7 @@ namespace UnityEngine
 			public double wakeTime;
 			public int wakeFrame;
 			public bool stopped;
+			public string name;
 		}
 
 		class Invocation
@@ -228,13 +229,13 @@ namespace UnityEngine
 			}
 		}
 
-		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator body)
+		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator body, string name = null)
 		{
 			if (!owner.gameObject.activeInHierarchy) {
 				Debug.Log ("Coroutine couldn't be started because the game object '" + owner.gameObject.name + "' is inactive!");
 				return null;
 			}
-			Routine r = new Routine { owner = owner, body = body };
+			Routine r = new Routine { owner = owner, body = body, name = name };
 			routines.Add (r);
 			Advance (r);
 			return new Coroutine ();
@@ -251,10 +252,11 @@ namespace UnityEngine
 			r.wakeTime = r.body.Current is WaitForSeconds wait ? time + wait.seconds : 0;
 		}
 
-		internal static void StopCoroutines (MonoBehaviour owner)
+		// Stops the owner's coroutines, or only those started by the method name given.
+		internal static void StopCoroutines (MonoBehaviour owner, string name = null)
 		{
 			foreach (Routine r in routines.ToArray ()) {
-				if (r.owner == (object)owner) {
+				if (r.owner == (object)owner && (name == null || r.name == name)) {
 					r.stopped = true;
 					routines.Remove (r);
 				}

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -183,6 +184,16 @@ namespace UnityEngine
 		public Coroutine StartCoroutine (IEnumerator routine)
 		{
 			return Engine.StartCoroutine (this, routine);
+		}
+
+		public Coroutine StartCoroutine (string methodName)
+		{
+			return Engine.StartCoroutine (this, (IEnumerator)GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke (this, null), methodName);
+		}
+
+		public void StopCoroutine (string methodName)
+		{
+			Engine.StopCoroutines (this, methodName);
 		}
 
 		public void StopAllCoroutines ()
