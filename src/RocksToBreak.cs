@@ -83,12 +83,13 @@ public class RocksToBreak : MonoBehaviour {
 	}
 	void ResizeObject() {
 		
-		// At or above OriginalScale a light keeps growing by 0.1 per tick; below it the scale
-		// jumps up by OriginalScale and resizing stops.
+		// At or above OriginalScale, as on a later shockwave, a light grows by 0.1 once; below it
+		// the scale jumps up by OriginalScale. Either way resizing stops.
 		if(ObjectToHide.transform.localScale.x >= OriginalScale){
 			if(isHidingLight){
 				ObjectToHide.transform.localScale += new Vector3(.1f, .1f, .1f);
 			}
+			CancelInvoke("ResizeObject");
 		}
 		else{
 			ObjectToHide.transform.localScale += new Vector3(OriginalScale, OriginalScale, OriginalScale);

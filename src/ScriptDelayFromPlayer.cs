@@ -11,6 +11,7 @@ public class ScriptDelayFromPlayer : MonoBehaviour {
 	public float DistanceFromPlayer;
 	public bool isRockThrower;
 	public bool CanFunction;
+	private bool HasFunctioned;
 	
 	// Use this for initialization
 	void Start () {
@@ -28,9 +29,12 @@ public class ScriptDelayFromPlayer : MonoBehaviour {
 			if(isRockThrower && !CanFunction){
 				CanFunction = true;
 				ObjectToDelay.GetComponent<RockThrower>().enabled = true;
-				// Start is called by hand because Unity runs it only once; this restarts the throw
-				// loop on each approach.
-				ObjectToDelay.GetComponent<RockThrower>().Start();
+				// Unity runs Start itself when the thrower is first enabled, so it is called by hand
+				// only on later approaches, to restart the throw loop.
+				if(HasFunctioned){
+					ObjectToDelay.GetComponent<RockThrower>().Start();
+				}
+				HasFunctioned = true;
 			}
 		}
 		

@@ -116,13 +116,16 @@ public class HazardTests : Scene
 		player.transform.position = new Vector3 (3, 0, 0);
 		Engine.Step ();
 		Assert.True (rocks.enabled);
+		Engine.Step ();
 		GameObject first = rocks.RockUsed;
 		Assert.NotNull (first);
 		Engine.Run (0.3f);
 		Assert.Equal (new Vector3 (2, 0, 0), rocks.RockUsed.GetComponent<Rigidbody> ().velocity);
 		Engine.Run (0.3f);
 		Assert.Null (rocks.RockUsed);
+		// The first approach starts one throw loop, not two.
 		int thrown = GameObject.FindGameObjectsWithTag ("Rock").Length;
+		Assert.Equal (1, thrown);
 		Engine.Run (4.7f);
 		Assert.Equal (thrown, GameObject.FindGameObjectsWithTag ("Rock").Length);
 		Engine.Run (0.3f);
@@ -135,6 +138,10 @@ public class HazardTests : Scene
 		Assert.False (rocks.enabled);
 		Engine.Run (12);
 		Assert.Equal (thrown, GameObject.FindGameObjectsWithTag ("Rock").Length);
+
+		player.transform.position = new Vector3 (3, 0, 0);
+		Engine.Run (0.3f);
+		Assert.Equal (thrown + 1, GameObject.FindGameObjectsWithTag ("Rock").Length);
 	}
 
 	[Fact]
@@ -170,10 +177,12 @@ public class HazardTests : Scene
 		Engine.Run (0.2f);
 		Assert.Equal (1.1f, breakable.ObjectToHide.transform.localScale.x, 3);
 		Assert.True (rock.transform.position.x > 0);
+		// A second shockwave grows the light once more, and no further.
+		Engine.Contact (shock, rock, "OnTriggerEnter");
 		// Falling along the level's gravity, it lies past MaxDistance before its LifeTime is up.
 		Engine.Run (1.5f);
 		Assert.True (rock == null);
-		Assert.Equal (1.1f, breakable.ObjectToHide.transform.localScale.x, 3);
+		Assert.Equal (1.2f, breakable.ObjectToHide.transform.localScale.x, 3);
 		Assert.True (breakable.ObjectToHide != null);
 	}
 
