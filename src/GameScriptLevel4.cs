@@ -269,12 +269,13 @@ public class GameScriptLevel4 : MonoBehaviour {
 			Message = DialogueText.text;
 			DialogueText.text = string.Empty;   //ZEROS THE TEXT
 			StartCoroutine( LetterProgress() );
-			// After the second line of choice 3 the window closes, but execution falls through to
-			// the shared block below, which types this same line again for another 4 seconds.
+			// After the second line of choice 3 the window closes and the talk ends here, before
+			// the shared block below that types the other choices.
 			yield return new WaitForSeconds(5);
 
 			DialogueText.enabled = false;
 			TextWindow.SetActive(false);
+			yield break;
 		}
 		//PUT MESSAGE INTO TEXT BOX RATHER THAN INSTANT, LIKE A TYPEWRITER EFFECT
 		Message = DialogueText.text;

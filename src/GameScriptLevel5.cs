@@ -530,6 +530,8 @@ public class GameScriptLevel5 : MonoBehaviour {
 		DialogueText.enabled = false;
 		TextWindow.SetActive (false);
 		yield return new WaitForSeconds(1F);
+		DialogueText.enabled = true;
+		TextWindow.SetActive (true);
 		DialogueText.text = "Too bad the darkness blocks our way, I got work to do.";
 		Message = DialogueText.text;
 		DialogueText.text = string.Empty;
@@ -537,6 +539,7 @@ public class GameScriptLevel5 : MonoBehaviour {
 		yield return new WaitForSeconds(5F);
 		DialogueText.enabled = false;
 		TextWindow.SetActive (false);
+		yield break;
 		}
 		Message = DialogueText.text;
 		DialogueText.text = string.Empty;

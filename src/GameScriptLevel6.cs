@@ -405,6 +405,8 @@ public class GameScriptLevel6 : MonoBehaviour
 			TextWindow.SetActive(false);
 			
 			yield return new WaitForSeconds(1);
+			DialogueText.enabled = true;
+			TextWindow.SetActive(true);
 			DialogueText.text = "Too bad the darkness blocks our way, I got work to do.";
 			Message = DialogueText.text;
 			DialogueText.text = string.Empty;
@@ -412,6 +414,7 @@ public class GameScriptLevel6 : MonoBehaviour
 			yield return new WaitForSeconds(5);
 			DialogueText.enabled = false;
 			TextWindow.SetActive(false);
+			yield break;
 		}
 		
 		// Choices 1 and 2 only set the text above, and this block types it out.

@@ -321,6 +321,8 @@ public class GameScriptLevel7 : MonoBehaviour
 			TextWindow.SetActive(false);
 			
 			yield return new WaitForSeconds(1);
+			DialogueText.enabled = true;
+			TextWindow.SetActive(true);
 			DialogueText.text = "Too bad the darkness blocks our way, I got work to do.";
 			Message = DialogueText.text;
 			DialogueText.text = string.Empty;
@@ -328,6 +330,7 @@ public class GameScriptLevel7 : MonoBehaviour
 			yield return new WaitForSeconds(5);
 			DialogueText.enabled = false;
 			TextWindow.SetActive(false);
+			yield break;
 		}
 		
 		// Types whichever line was chosen above.
