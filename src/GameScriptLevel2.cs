@@ -110,16 +110,18 @@ public class GameScriptLevel2 : MonoBehaviour {
 	// CALL FUNCTION /////////////////////////////////////////////////////////////////////////////
 	public void L2NPCNoHelp()
 	{
-		// Every public entry stops all coroutines first, so a new talk cuts off any narration or
-		// warp still running, including a half-finished fade or a text still being typed by
-		// LetterProgress.
+		// Every public entry stops all coroutines first, so a new talk cuts off any narration
+		// still running, including a text still being typed by LetterProgress. The warps run on
+		// the fader instead, so they carry on.
 		StopAllCoroutines();
 		StartCoroutine(NPCNotHelp());
 	}
 	public void L2NPCWillHelp()
 	{
 		StopAllCoroutines();
-		StartCoroutine(NPCWillHelp());
+		// The warp runs on the fader it drives, so a later talk cannot stop it and leave the
+		// screen black, the helpers unmoved or the exit shut.
+		VirtualJoy.GetComponent<FadeInAndOut>().StartCoroutine(NPCWillHelp());
 	}
 	public void L2FlipSwitchTask()
 	{
@@ -139,7 +141,7 @@ public class GameScriptLevel2 : MonoBehaviour {
 	public void L2NowConvinced()
 	{
 		StopAllCoroutines();
-		StartCoroutine(ConvincedPeople());
+		VirtualJoy.GetComponent<FadeInAndOut>().StartCoroutine(ConvincedPeople());
 	}	
 	public void L2Evolve()
 	{
@@ -168,14 +170,15 @@ public class GameScriptLevel2 : MonoBehaviour {
 	//LEVEL COMPONENTS///////////////////////////////////////////////////////////////////////////
 	IEnumerator TheCells()
 	{
+		// The exit switch and completion trigger stay disabled from here until NPCWillHelp sees
+		// all four triggers used. They go off before the wait, so a talk that stops this
+		// coroutine early cannot leave them on.
+		WarpDoorSwitch.GetComponent<Collider>().enabled = false;
+		TriggerComplete.GetComponent<Collider>().enabled = false;
+		
 		// Four seconds lets the level settle and the fader finish before the first narration
 		// appears.
 		yield return new WaitForSeconds(4);
-		
-		// The exit switch and completion trigger stay disabled from here until NPCWillHelp sees
-		// all four triggers used.
-		WarpDoorSwitch.GetComponent<Collider>().enabled = false;
-		TriggerComplete.GetComponent<Collider>().enabled = false;
 		
 		DialogueText.enabled = true;
 		TextWindow.SetActive(true);
@@ -245,8 +248,7 @@ public class GameScriptLevel2 : MonoBehaviour {
 	{
 		DialogueText.enabled = true;
 		TextWindow.SetActive(true);
-		// Counted as soon as the talk starts, so an interruption by another talk still keeps the
-		// increment.
+		// Counted as soon as the talk starts.
 		PeopleConvinced++;
 		WordChoice = Random.Range(1,3);
 		if(WordChoice == 1)

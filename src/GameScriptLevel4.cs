@@ -206,7 +206,9 @@ public class GameScriptLevel4 : MonoBehaviour {
 	{
 		//DO THIS INSTEAD
 		StopAllCoroutines();
-		StartCoroutine( SecretDoorOpening() );
+		// The door sequence runs on the fader it drives, so a later trigger cannot stop it and
+		// leave the screen black and the door shut.
+		VirtualJoy.GetComponent<FadeInAndOut>().StartCoroutine( SecretDoorOpening() );
 	}
 	public void L4ActivateSecretTrig()
 	{
@@ -432,12 +434,13 @@ public class GameScriptLevel4 : MonoBehaviour {
 	/// </summary>
 	IEnumerator DarkHome() 
 	{
-		yield return new WaitForSeconds(4);
-
-		// The opening trigger is kept off until this point, so the door sequence cannot start
-		// before the task trigger exists.
+		// The opening trigger is kept off from here, so the door sequence cannot start before the
+		// task trigger exists. Both are set before the wait, so a trigger that stops this
+		// coroutine early cannot leave the task trigger off.
 		TriggerSecretOpening.SetActive(false);
 		TriggerSecretTask.SetActive(true);
+
+		yield return new WaitForSeconds(4);
 
 		DialogueText.enabled = true;
 		TextWindow.SetActive(true);
@@ -467,13 +470,14 @@ public class GameScriptLevel4 : MonoBehaviour {
 	
 	IEnumerator DarkShieldFound() 
 	{
-		yield return new WaitForSeconds(1);
 		// The follower triggers turn on only once the shield is found, so no NPC can be convinced
-		// before the player has it.
+		// before the player has it. They turn on before the wait, so a trigger that stops this
+		// coroutine early cannot leave them off.
 		foreach (GameObject TrigNPCGo in ConvinceTriggers)
 		{
 			TrigNPCGo.SetActive(true);
 		}
+		yield return new WaitForSeconds(1);
 
 		DialogueText.enabled = true;
 		TextWindow.SetActive(true);

@@ -165,13 +165,15 @@ public class GameScriptLevel5 : MonoBehaviour {
 	public void L5NPCTell()
 	{
 		StopAllCoroutines ();
-		StartCoroutine (NPCTell ());
+		// The moves to the grave run on the fader they drive, so a later trigger cannot stop them
+		// mid-fade and leave the screen black.
+		VirtualJoy.GetComponent<FadeInAndOut>().StartCoroutine (NPCTell ());
 	}
 
 	public void L5NPCThankYou()
 	{
 		StopAllCoroutines ();
-		StartCoroutine (NPCThankYou ());
+		VirtualJoy.GetComponent<FadeInAndOut>().StartCoroutine (NPCThankYou ());
 	}
 
 	public void L5HereLies()

@@ -134,15 +134,17 @@ public class GameScriptLevel7 : MonoBehaviour
 	
 	public void L7SourcesOfLight()
 	{
-		// Ends any running sequence and typing so its letters don't mix into this message.
+		// Ends any running talk and typing so its letters don't mix into this message. The escape
+		// runs on the fader and carries on.
 		StopAllCoroutines();
 		StartCoroutine(SourcesOfLight());
 	}
 	
 	/// <summary>
 	/// Reacts only when the count is exactly 1 (first-generator message) or 4 (portal opens). Other
-	/// values do nothing. Unlike the other triggers it does not stop running coroutines, so its
-	/// dialogue can run alongside an earlier sequence.
+	/// values do nothing. Like the other triggers it first stops the running talk, so two lines
+	/// never type into the same text. The escape runs on the fader it drives, so a later trigger
+	/// cannot stop it before the portal opens.
 	/// </summary>
 	public void GeneratorCharged()
 	{
@@ -150,12 +152,14 @@ public class GameScriptLevel7 : MonoBehaviour
 		if (GeneratorNumbers == 1)
 			
 		{
+			StopAllCoroutines();
 			StartCoroutine(Gen01());
 		}
 		
 		if (GeneratorNumbers == 4)
 		{
-			StartCoroutine(EscapeTime());
+			StopAllCoroutines();
+			VirtualJoy.GetComponent<FadeInAndOut>().StartCoroutine(EscapeTime());
 		}
 		
 	}	

@@ -156,11 +156,11 @@ public void L9RandomNPCFound()
 	{
 		// Stopping every coroutine on this behaviour first means a new dialogue cuts off whatever
 		// line was still typing or waiting, so two sequences never write into DialogueText at
-		// once. Every L9 entry point below follows this pattern. It also stops any running rescue
-		// or AnotherCrystalHit sequence, so a trigger fired mid-fade can leave the screen faded or
-		// skip the NPC's deactivation.
+		// once. Every L9 entry point below follows this pattern. It also stops a running
+		// AnotherCrystalHit line. The rescues run on the fader they drive instead, so a later
+		// trigger cannot stop one mid-fade and leave the screen black or the NPC in place.
 		StopAllCoroutines();
-		StartCoroutine(RandomNPCFound());
+		VirtualJoy.GetComponent<FadeInAndOut>().StartCoroutine(RandomNPCFound());
 	}
 
 public void L9CrusherTime()
@@ -184,7 +184,7 @@ public void L9isDeadNPC()
 public void L9CrusherSolved()
 	{
 		StopAllCoroutines();
-		StartCoroutine(CrusherSolved());
+		VirtualJoy.GetComponent<FadeInAndOut>().StartCoroutine(CrusherSolved());
 	}
 
 public void L9ProcessorHelp()
@@ -220,7 +220,7 @@ public void L9ShockerExplained()
 public void L9ShockerSaved()
 	{
 		StopAllCoroutines();
-		StartCoroutine(ShockerSaved());
+		VirtualJoy.GetComponent<FadeInAndOut>().StartCoroutine(ShockerSaved());
 	}
 
 public void L9ShockerWarning()
@@ -580,7 +580,7 @@ void ProcessorSolved()
 	// condition. The poll ends either way once the processor is dead.
 	if (PowerPanel == null && !Processor.GetComponent<PunisherProcessor>().isDead) {
 	CancelInvoke("ProcessorSolved");
-	StartCoroutine(ProcessorNPCSaved());
+	VirtualJoy.GetComponent<FadeInAndOut>().StartCoroutine(ProcessorNPCSaved());
 	}
 	else if (Processor.GetComponent<PunisherProcessor>().isDead) {
 	CancelInvoke("ProcessorSolved");
@@ -695,8 +695,7 @@ IEnumerator ShockerExplained()
 
 IEnumerator ShockerSaved()
 	{
-	// Like the other rescues, the count rises at the start, so a sequence cut off by another
-	// trigger still counts the NPC as saved.
+	// Like the other rescues, the count rises at the start, before any wait.
 	PeopleConvinced += 1;
 
 		yield return new WaitForSeconds (2f);

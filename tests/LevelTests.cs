@@ -22,6 +22,8 @@ public class LevelTests : Scene
 	public void Level7GeneratorsPowerUpAndTheFourthOpensThePortal ()
 	{
 		GameScriptLevel7 level = Level<GameScriptLevel7> ();
+		GameObject player = Body ("Player", "Player");
+		GameObject sources = Zone (level.gameObject, "L7SourcesOfLight");
 		GameObject[] shocks = { Lightning ("ShockLeft"), Lightning ("ShockTop"), Lightning ("ShockRight"), Lightning ("ShockBottom") };
 		GameObject[] rotators = { Obj ("Rotator0"), Obj ("Rotator1") };
 		foreach (GameObject rotator in rotators)
@@ -73,8 +75,11 @@ public class LevelTests : Scene
 		Assert.Equal (4, level.GeneratorNumbers);
 		Assert.All (shocks, s => Assert.True (s.activeSelf));
 		Assert.False (level.WarpPortal.activeSelf);
+		// A talk while the escape waits does not keep the portal shut.
+		Engine.Contact (player, sources, "OnTriggerEnter");
 		Engine.Run (4);
 		Assert.True (level.WarpPortal.activeSelf);
+		Assert.True (level.VirtualJoy.GetComponent<FadeInAndOut> ().FadeIntoGame);
 		Assert.Equal ("Well done Young One, a warp portal has opened somewhere in the power station.", level.Message);
 	}
 
@@ -140,6 +145,7 @@ public class LevelTests : Scene
 	{
 		Level9 nine = new Level9 ();
 		GameObject zone = Zone (nine.Level.gameObject, "L9CrusherTime");
+		GameObject switches = Zone (nine.Level.gameObject, "L9SwitchesExplained");
 		Engine.Step ();
 		Assert.Equal (3, nine.Crusher.DeathButtons.Count);
 		Assert.DoesNotContain (nine.Crusher.ButtonChosen, nine.Crusher.DeathButtons);
@@ -156,8 +162,12 @@ public class LevelTests : Scene
 		Assert.False (nine.Crusher.CanMove);
 		Assert.False (nine.Crusher.WallLeft.GetComponent<AudioSource> ().isPlaying);
 		Assert.Equal (1, nine.Level.PeopleConvinced);
-		Engine.Run (9.6f);
+		// A talk while the screen fades to black does not stop the rescue.
+		Engine.Run (8);
+		Engine.Contact (nine.Player.Root, switches, "OnTriggerEnter");
+		Engine.Run (1.6f);
 		Assert.False (nine.Level.NPCCrusher.activeSelf);
+		Assert.True (nine.Level.VirtualJoy.GetComponent<FadeInAndOut> ().FadeIntoGame);
 		Assert.False (nine.Crusher.isDead);
 		Assert.False (nine.Crusher.BloodSplat.activeSelf);
 	}

@@ -269,6 +269,23 @@ public class LevelStoryTests : Scene
 		Engine.Contact (shock, pod, "OnTriggerEnter");
 		Assert.False (level.TriggerSecretTask.activeSelf);
 		Assert.True (level.TriggerSecretOpening.activeSelf);
+
+		// The dark shield pod lets followers be convinced, even when another trigger fires at once.
+		GameObject shieldPod = Body ("DarkShieldPod");
+		SpecialAbPod shield = Add<SpecialAbPod> (shieldPod);
+		shield.isDarkshield = true;
+		shield.GameScript = level.gameObject;
+		shield.ButtonToUnlock = level.ButtonDarkShield;
+		shield.SpecialAbUnlockEffectPrefab = Prefab ("UnlockEffect");
+		GameObject sparks = Zone (level.gameObject, "L4CrystalSpark");
+		Engine.Step ();
+		Assert.False (level.ConvinceTriggers [0].activeSelf);
+		Engine.Contact (player, shieldPod, "OnTriggerEnter");
+		Assert.True (level.ButtonDarkShield.activeSelf);
+		Engine.Run (0.5f);
+		Engine.Contact (player, sparks, "OnTriggerEnter");
+		Engine.Run (1);
+		Assert.True (level.ConvinceTriggers [0].activeSelf);
 	}
 
 	static PuzzleWallDoor PuzzleWallDoorFor (GameScriptLevel4 level)
@@ -298,13 +315,18 @@ public class LevelStoryTests : Scene
 		}
 		level.AllOriginalTriggers = helpers;
 		GameObject complete = Zone (level.gameObject, "L2MissionComplete");
+		GameObject cell = Zone (level.gameObject, "L2YourCell");
+		GameObject refusal = Zone (level.gameObject, "L2NPCNoHelp");
 		for (int i = 0; i < 4; i++) {
 			Add<Collider> (level.NowConvincedTriggers [i]);
 			LevelTriggers trigger = Add<LevelTriggers> (level.NowConvincedTriggers [i]);
 			trigger.GameController = level.gameObject;
 			trigger.L2NowIsConvinced = true;
 		}
-		Engine.Run (4.1f);
+		// A talk within the first four seconds still leaves the exit shut.
+		Engine.Run (2);
+		Engine.Contact (player, cell, "OnTriggerEnter");
+		Engine.Run (2.1f);
 		Assert.False (level.WarpDoorSwitch.GetComponent<Collider> ().enabled);
 		Assert.False (level.NowConvincedTriggers [0].activeSelf);
 
@@ -319,9 +341,13 @@ public class LevelStoryTests : Scene
 		for (int i = 1; i < 4; i++)
 			Engine.Contact (player, helpers [i], "OnTriggerEnter");
 		Assert.Equal (4, level.PeopleConvinced);
-		Engine.Run (10);
+		// Another talk while the screen is black does not stop the warp.
+		Engine.Run (9);
+		Engine.Contact (player, refusal, "OnTriggerEnter");
+		Engine.Run (1);
 		Assert.True (level.VirtualJoy.GetComponent<FadeInAndOut> ().FadeIntoBlack);
 		Engine.Run (0.6f);
+		Assert.True (level.VirtualJoy.GetComponent<FadeInAndOut> ().FadeIntoGame);
 		for (int i = 0; i < 4; i++)
 			Assert.Equal (spots [i].position, units [i].transform.position);
 		Assert.True (level.WarpDoorSwitch.GetComponent<Collider> ().enabled);
@@ -352,6 +378,7 @@ public class LevelStoryTests : Scene
 		LevelTriggers found = Add<LevelTriggers> (level.TriggerSecretOpening);
 		found.GameController = level.gameObject;
 		found.L4SecretFound = true;
+		GameObject sparks = Zone (level.gameObject, "L4CrystalSpark");
 		Engine.Run (4.1f);
 		Assert.False (level.SecretRocks [0].activeSelf);
 		Assert.False (level.EvolutionPodSecret.activeSelf);
@@ -364,6 +391,8 @@ public class LevelStoryTests : Scene
 		Engine.Run (15.6f);
 		Assert.True (level.VirtualJoy.GetComponent<FadeInAndOut> ().FadeIntoBlack);
 		Assert.True (level.NPCUnitSecret.activeSelf);
+		// Another trigger after the fade-out begins does not stop the door.
+		Engine.Contact (player, sparks, "OnTriggerEnter");
 		Engine.Run (2);
 		Assert.False (level.NPCUnitSecret.activeSelf);
 		Assert.False (level.EvolutionPodSecret.activeSelf);
