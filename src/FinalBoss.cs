@@ -249,8 +249,11 @@ public class FinalBoss : MonoBehaviour {
 
 	void Overrideing () {
 		// This stops every coroutine on this object, including a running ShockBoss, before a fresh
-		// ChooseWeapon starts.
+		// ChooseWeapon starts, so the eyes and the shake are set back here in its place.
 		StopAllCoroutines ();
+		WhiteEyes.SetActive (true);
+		WideEyes.SetActive (false);
+		GetComponent<CameraShake> ().enabled = false;
 		StartCoroutine(ChooseWeapon());
 	}
 
@@ -290,7 +293,8 @@ public class FinalBoss : MonoBehaviour {
 
 	void OnTriggerEnter (Collider hit) 
 	{
-		if (hit.gameObject.tag == "CrystalBeam") {
+		// Once dead, further beams are ignored, so Winner runs only once.
+		if (hit.gameObject.tag == "CrystalBeam" && !isDead) {
 			CurHealth = CurHealth - 11;
 			// A health of exactly 0 would start neither branch. From 90 with steps of 11 that
 			// value is never reached.

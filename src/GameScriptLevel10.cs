@@ -221,9 +221,9 @@ public class GameScriptLevel10 : MonoBehaviour
 
 		yield return new WaitForSeconds(1);
 		OpenDoors = true;
-		// Both sounds play on DoorLeft's AudioSource, so DoorRight does not need an AudioSource.
+		// Each door plays the grinding on its own AudioSource.
 		DoorLeft.GetComponent<AudioSource>().PlayOneShot(RockGrinding);
-		DoorLeft.GetComponent<AudioSource>().PlayOneShot(RockGrinding);
+		DoorRight.GetComponent<AudioSource>().PlayOneShot(RockGrinding);
 		FinalBoss.SetActive(true);
 
 		DialogueText.enabled = true;

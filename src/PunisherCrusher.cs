@@ -154,6 +154,11 @@ public class PunisherCrusher : MonoBehaviour {
 				WallRight.GetComponent<AudioSource>().Stop();
 				BloodSplat.SetActive(true);
 				CanMove = false;
+				// Crushed by the creep alone, the NPC dies here, and the controller is told once.
+				if(!isDead){
+					isDead = true;
+					GameController.GetComponent<GameScriptLevel9>().L9isDeadNPC();
+				}
 			}
 
 		}

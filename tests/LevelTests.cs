@@ -192,6 +192,21 @@ public class LevelTests : Scene
 	}
 
 	[Fact]
+	public void Level9TheWallsCrushTheNPCWhenNoButtonIsPressed ()
+	{
+		Level9 nine = new Level9 ();
+		nine.Crusher.WallPosition = 0.05f;
+		Engine.Step ();
+		nine.Level.L9CrusherTime ();
+		Engine.Run (3.5f);
+		Assert.False (nine.Crusher.BloodSplat.activeSelf);
+		Engine.Run (0.2f);
+		Assert.True (nine.Crusher.BloodSplat.activeSelf);
+		Assert.True (nine.Crusher.isDead);
+		Assert.Equal ("I don't think that was the right button!", nine.Level.Message);
+	}
+
+	[Fact]
 	public void Level9TwoCannonShotsStopTheProcessor ()
 	{
 		Level9 nine = new Level9 ();
@@ -326,6 +341,7 @@ public class LevelTests : Scene
 		GameObject camera = Obj ("Main Camera");
 		camera.transform.position = new Vector3 (0, 5, -10);
 		Add<AudioSource> (level.DoorLeft);
+		Add<AudioSource> (level.DoorRight);
 		level.DoorLeft.transform.position = new Vector3 (-1, 0, 0);
 		GameObject boss = level.FinalBoss;
 		Add<Collider> (boss);
