@@ -56,7 +56,7 @@ public class GameScriptLevel8 : MonoBehaviour
     {
         //Variable Settings
 
-        Message = (string)DialogueText.text;
+        Message = DialogueText.text;
 
         //Variables for evolution level
         PeopleConvinced = 0;
@@ -234,7 +234,7 @@ public class GameScriptLevel8 : MonoBehaviour
         DialogueText.text = "Young One, the darkness is trying to stop you, you have no choice but to travel the lost caves.";
         // Message must be set before the text is cleared, because LetterProgress types from
         // Message into the emptied box.
-        Message = (string)DialogueText.text;
+        Message = DialogueText.text;
 
         //Clear the Textbox
         DialogueText.text = string.Empty;
@@ -261,7 +261,7 @@ public class GameScriptLevel8 : MonoBehaviour
 
         //Type Words
         DialogueText.text = "The path is long and the tunnels are very narrow, conserve your light and remember your path.";
-        Message = (string)DialogueText.text;
+        Message = DialogueText.text;
 
         //Clear the Textbox
         DialogueText.text = string.Empty;
@@ -290,7 +290,7 @@ public class GameScriptLevel8 : MonoBehaviour
 
         //Type Words
         DialogueText.text = "Try to remember the direction you are going if you need to turn back.";
-        Message = (string)DialogueText.text;
+        Message = DialogueText.text;
 
         //Clear the Textbox
         DialogueText.text = string.Empty;
@@ -319,7 +319,7 @@ public class GameScriptLevel8 : MonoBehaviour
 
         //Type Words
         DialogueText.text = "These tunnels are long and narrow, try to remain calm and keep going.";
-        Message = (string)DialogueText.text;
+        Message = DialogueText.text;
 
         //Clear the Textbox
         DialogueText.text = string.Empty;
@@ -348,7 +348,7 @@ public class GameScriptLevel8 : MonoBehaviour
 
         //Type Words
         DialogueText.text = "There appears to be supplies scattered at crosspoints, how did they get here?";
-        Message = (string)DialogueText.text;
+        Message = DialogueText.text;
 
         //Clear the Textbox
         DialogueText.text = string.Empty;
@@ -377,7 +377,7 @@ public class GameScriptLevel8 : MonoBehaviour
 
         //Type Words
         DialogueText.text = "Some of the others seem to be hiding from the darkness here.";
-        Message = (string)DialogueText.text;
+        Message = DialogueText.text;
 
         //Clear the Textbox
         DialogueText.text = string.Empty;
@@ -406,7 +406,7 @@ public class GameScriptLevel8 : MonoBehaviour
 
         //Type Words
         DialogueText.text = "Special Ability Unlocked:  'Echolocation'.";
-        Message = (string)DialogueText.text;
+        Message = DialogueText.text;
 
         //Clear the Textbox
         DialogueText.text = string.Empty;
@@ -432,7 +432,7 @@ public class GameScriptLevel8 : MonoBehaviour
 
         //Type Words
         DialogueText.text = "You can now emit a sound wave to help you find the location of warp portals.";
-        Message = (string)DialogueText.text;
+        Message = DialogueText.text;
 
         //Clear the Textbox
         DialogueText.text = string.Empty;
@@ -458,7 +458,7 @@ public class GameScriptLevel8 : MonoBehaviour
 
         //Type Words
         DialogueText.text = "The closer you are to a warp portal the stronger the signal will bounce back.";
-        Message = (string)DialogueText.text;
+        Message = DialogueText.text;
 
         //Clear the Textbox
         DialogueText.text = string.Empty;
@@ -497,7 +497,7 @@ public class GameScriptLevel8 : MonoBehaviour
 
             //Type Words
             DialogueText.text = "Hey look!  It's the one searching for the light.";
-            Message = (string)DialogueText.text;
+            Message = DialogueText.text;
 
             //Clear the Textbox
             DialogueText.text = string.Empty;
@@ -523,7 +523,7 @@ public class GameScriptLevel8 : MonoBehaviour
 
             //Type Words
             DialogueText.text = "We escaped from 'The Condemned'.  Others were not so lucky.";
-            Message = (string)DialogueText.text;
+            Message = DialogueText.text;
 
             //Clear the Textbox
             DialogueText.text = string.Empty;
@@ -549,7 +549,7 @@ public class GameScriptLevel8 : MonoBehaviour
 
             //Type Words
             DialogueText.text = "Ok we will follow you but try to help the others in the condemned.";
-            Message = (string)DialogueText.text;
+            Message = DialogueText.text;
 
             //Clear the Textbox
             DialogueText.text = string.Empty;
@@ -576,7 +576,7 @@ public class GameScriptLevel8 : MonoBehaviour
 
             //Type Words
             DialogueText.text = "Hey there, we escaped from 'The Condenmed' only to be trapped here.";
-            Message = (string)DialogueText.text;
+            Message = DialogueText.text;
 
             //Clear the Textbox
             DialogueText.text = string.Empty;
@@ -602,7 +602,7 @@ public class GameScriptLevel8 : MonoBehaviour
 
             //Type Words
             DialogueText.text = "I hope you can help the others, no one deserves what happens there.";
-            Message = (string)DialogueText.text;
+            Message = DialogueText.text;
 
             //Clear the Textbox
             DialogueText.text = string.Empty;
@@ -628,7 +628,7 @@ public class GameScriptLevel8 : MonoBehaviour
 
             //Type Words
             DialogueText.text = "If you make it, we will see you there.";
-            Message = (string)DialogueText.text;
+            Message = DialogueText.text;
 
             //Clear the Textbox
             DialogueText.text = string.Empty;
@@ -654,7 +654,7 @@ public class GameScriptLevel8 : MonoBehaviour
 
             //Type Words
             DialogueText.text = "It's you isn't it?  I'm surprised you came to help us.";
-            Message = (string)DialogueText.text;
+            Message = DialogueText.text;
 
             //Clear the Textbox
             DialogueText.text = string.Empty;
@@ -680,7 +680,7 @@ public class GameScriptLevel8 : MonoBehaviour
 
             //Type Words
             DialogueText.text = "We escaped 'The Condemned', us and a few others here.";
-            Message = (string)DialogueText.text;
+            Message = DialogueText.text;
 
             //Clear the Textbox
             DialogueText.text = string.Empty;
@@ -706,7 +706,7 @@ public class GameScriptLevel8 : MonoBehaviour
 
             //Type Words
             DialogueText.text = "There is no other way out of here, if you make it we will follow.";
-            Message = (string)DialogueText.text;
+            Message = DialogueText.text;
 
             //Clear the Textbox
             DialogueText.text = string.Empty;

@@ -56,7 +56,7 @@ public class GameScriptLevelDEMO : MonoBehaviour
 
 
 
-		Player = (GameObject)GameObject.FindWithTag ("Player");
+		Player = GameObject.FindWithTag ("Player");
 		// Gravity is set along +X with no vertical part, so the scene's "down" is sideways; this
 		// is a global physics setting and stays in force after the scene changes.
 		Physics.gravity = new Vector3 (1f, 0f, 0f);
@@ -458,7 +458,7 @@ public class GameScriptLevelDEMO : MonoBehaviour
 		DialogueText.enabled = false;
 		TextWindow.SetActive (false);
 
-		GameObject UnlockEffect = (GameObject)Instantiate (SOAUnlockedPrefab, Player.transform.position, Player.transform.rotation);
+		GameObject UnlockEffect = Instantiate (SOAUnlockedPrefab, Player.transform.position, Player.transform.rotation);
 		// Parenting makes the effect follow the player as they move.
 		UnlockEffect.transform.parent = Player.transform;
 

@@ -18,8 +18,8 @@ public class HealthLight : MonoBehaviour
 	void Start ()
     {
 		//FindingPlayer
-		Player = (GameObject)GameObject.FindWithTag ("Player");
-		PlayerLightCharger = (GameObject)GameObject.FindWithTag ("PlayerLightCharger");
+		Player = GameObject.FindWithTag ("Player");
+		PlayerLightCharger = GameObject.FindWithTag ("PlayerLightCharger");
 		// Emission starts off so the charger particles show only while the player is standing in a
 		// light source.
 		PlayerLightCharger.GetComponent<ParticleSystem> ().enableEmission = false;

@@ -16,7 +16,7 @@ public class HurtOnHitting : MonoBehaviour
 
 	void Awake ()
 	{
-		Player = (GameObject)GameObject.FindWithTag ("Player");
+		Player = GameObject.FindWithTag ("Player");
 	}
 
 

@@ -8,8 +8,8 @@ public class Interaction : MonoBehaviour
 	public void Start()
 	{
 		// Both lookups take the first object with each tag and give null if none exists.
-		Map = (GameObject)GameObject.FindWithTag ("Map");
-		Player = (GameObject)GameObject.FindWithTag ("Player");
+		Map = GameObject.FindWithTag ("Map");
+		Player = GameObject.FindWithTag ("Player");
 	}
 
 	public void Update()

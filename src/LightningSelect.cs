@@ -86,7 +86,7 @@ public class LightningSelect : MonoBehaviour {
 			// Quick lightning strikes every 0.2 to 0.3 s at a lower volume; otherwise strikes come
 			// every 2 to 5 s.
 			yield return new WaitForSeconds(Random.Range(0.2f, 0.3f));
-			GameObject LightningObject = (GameObject)Instantiate (LightningPrefab, gameObject.transform.position, gameObject.transform.rotation);
+			GameObject LightningObject = Instantiate (LightningPrefab, gameObject.transform.position, gameObject.transform.rotation);
 			GetComponent<AudioSource>().pitch = Random.Range(1f, 1.3f);
 			GetComponent<AudioSource>().volume = 0.2f;
 			GetComponent<AudioSource>().PlayOneShot(LightningSound);
@@ -102,7 +102,7 @@ public class LightningSelect : MonoBehaviour {
 		}
 		else if (!isQuickLightning) {
 			yield return new WaitForSeconds(Random.Range(2f, 5f));
-			GameObject LightningObject =	(GameObject)Instantiate (LightningPrefab, gameObject.transform.position, gameObject.transform.rotation);
+			GameObject LightningObject =	Instantiate (LightningPrefab, gameObject.transform.position, gameObject.transform.rotation);
 			GetComponent<AudioSource>().pitch = Random.Range(1f, 1.3f);
 			GetComponent<AudioSource>().PlayOneShot(LightningSound);
 			if(isScaler) {
@@ -125,7 +125,7 @@ public class LightningSelect : MonoBehaviour {
 			// Each bolt takes off a fixed 12 health. Nothing here clamps the value at zero.
 			Player.GetComponent<PlayerHealth>().CurHealth -= 12F;
 			GameObject LightningHitObject;
-			LightningHitObject = (GameObject)Instantiate (LightningHitPrefab, Player.transform.position, Player.transform.rotation);
+			LightningHitObject = Instantiate (LightningHitPrefab, Player.transform.position, Player.transform.rotation);
 			// The hit effect is parented to the player so that it moves with them.
 			LightningHitObject.transform.parent = Player.transform;
 		}
