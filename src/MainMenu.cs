@@ -365,17 +365,13 @@ public class MainMenu : MonoBehaviour
 		GetComponent<AudioSource> ().PlayOneShot (ButtonClick);
 		AudioListener.volume += 0.1f;
 		VolumeLevel += 10;
-		string DisplayValue;
-		DisplayValue = VolumeLevel.ToString ();
-
-		VolumePercentage.text = DisplayValue + "%";
+		VolumePercentage.text = VolumeLevel.ToString () + "%";
 		PlayerPrefs.SetFloat ("AudioVolume", VolumeLevel);
 
 		if (VolumeLevel > 100) {
 			VolumeLevel = 100;
 			AudioListener.volume = 1f;
-			DisplayValue = VolumeLevel.ToString ();
-			VolumePercentage.text = DisplayValue + "%";
+			VolumePercentage.text = VolumeLevel.ToString () + "%";
 			PlayerPrefs.SetFloat ("AudioVolume", VolumeLevel);
 		}
 
@@ -390,17 +386,13 @@ public class MainMenu : MonoBehaviour
 		GetComponent<AudioSource> ().PlayOneShot (ButtonClick);
 		AudioListener.volume -= 0.1f;
 		VolumeLevel -= 10;
-		string DisplayValue;
-		DisplayValue = VolumeLevel.ToString ();
-
-		VolumePercentage.text = DisplayValue + "%";
+		VolumePercentage.text = VolumeLevel.ToString () + "%";
 		PlayerPrefs.SetFloat ("AudioVolume", VolumeLevel);
 
 		if (VolumeLevel < 0) {
 			VolumeLevel = 0;
 			AudioListener.volume = 0f;
-			DisplayValue = VolumeLevel.ToString ();
-			VolumePercentage.text = DisplayValue + "%";
+			VolumePercentage.text = VolumeLevel.ToString () + "%";
 			PlayerPrefs.SetFloat ("AudioVolume", VolumeLevel);
 		}
 

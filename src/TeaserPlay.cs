@@ -101,40 +101,33 @@ public class TeaserPlay : MonoBehaviour {
 		
 		yield return new WaitForSeconds (3);
 		
-		GameObject TempUse = Instantiate (EvolveUp, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation) as GameObject;
-		TempUse.transform.parent = PlayerTeaser.transform;
+		Instantiate (EvolveUp, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation).transform.parent = PlayerTeaser.transform;
 		
 		yield return new WaitForSeconds (6);
 
-		GameObject TempUse2 = Instantiate (Sonar, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation) as GameObject;
-		TempUse2.transform.parent = PlayerTeaser.transform;
+		Instantiate (Sonar, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation).transform.parent = PlayerTeaser.transform;
 		
 		yield return new WaitForSeconds (5);
 		
 		yield return new WaitForSeconds (6);
 		
-		GameObject TempUse3 = Instantiate (Shock, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation) as GameObject;
-		TempUse3.transform.parent = PlayerTeaser.transform;
+		Instantiate (Shock, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation).transform.parent = PlayerTeaser.transform;
 		
 		yield return new WaitForSeconds (0.5f);
 		
-		GameObject TempUse5 = Instantiate (Shock, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation) as GameObject;
-		TempUse5.transform.parent = PlayerTeaser.transform;
+		Instantiate (Shock, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation).transform.parent = PlayerTeaser.transform;
 		
 		yield return new WaitForSeconds (0.5f);
 
-		GameObject TempUse6 = Instantiate (Shock, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation) as GameObject;
-		TempUse6.transform.parent = PlayerTeaser.transform;
+		Instantiate (Shock, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation).transform.parent = PlayerTeaser.transform;
 		
 		yield return new WaitForSeconds (2);
 		
-		GameObject TempUse4 = Instantiate (Gravity, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation) as GameObject;
-		TempUse4.transform.parent = PlayerTeaser.transform;
+		Instantiate (Gravity, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation).transform.parent = PlayerTeaser.transform;
 		
 		yield return new WaitForSeconds (4);
 
-		GameObject TempUse7 = Instantiate (Sonar, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation) as GameObject;
-		TempUse7.transform.parent = PlayerTeaser.transform;
+		Instantiate (Sonar, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation).transform.parent = PlayerTeaser.transform;
 		
 		yield return new WaitForSeconds (5.8f);
 		

@@ -224,13 +224,11 @@ public class WinnerPlay : MonoBehaviour {
 		
 		yield return new WaitForSeconds (3);
 		
-		GameObject TempUse2 = Instantiate (Sona, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation) as GameObject;
-		TempUse2.transform.parent = PlayerTeaser.transform;
+		Instantiate (Sona, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation).transform.parent = PlayerTeaser.transform;
 			
 		yield return new WaitForSeconds (3);
 		
-		GameObject TempUse3 = Instantiate (Sona, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation) as GameObject;
-		TempUse3.transform.parent = PlayerTeaser.transform;
+		Instantiate (Sona, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation).transform.parent = PlayerTeaser.transform;
 		
 		foreach(GameObject NPCRenderer in NPCRenderers){
 			NPCRenderer.GetComponent<Renderer> ().enabled = true;	
@@ -238,8 +236,7 @@ public class WinnerPlay : MonoBehaviour {
 		
 		yield return new WaitForSeconds (13);
 		
-		GameObject TempUse4 = Instantiate (Sona, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation) as GameObject;
-		TempUse4.transform.parent = PlayerTeaser.transform;
+		Instantiate (Sona, PlayerTeaser.transform.position, PlayerTeaser.transform.rotation).transform.parent = PlayerTeaser.transform;
 		
 		yield return new WaitForSeconds (1.5f);
 		
@@ -248,56 +245,49 @@ public class WinnerPlay : MonoBehaviour {
 		NPCIndex = Random.Range(0, NPCGroup.Length);
 		NPCChoice = NPCGroup[NPCIndex];	
 		
-		GameObject TempUse5 = Instantiate (Sona, NPCChoice.transform.position, NPCChoice.transform.rotation) as GameObject;
-		TempUse5.transform.parent = NPCChoice.transform;
+		Instantiate (Sona, NPCChoice.transform.position, NPCChoice.transform.rotation).transform.parent = NPCChoice.transform;
 		
 		yield return new WaitForSeconds (0.5f);
 		
 		NPCIndex = Random.Range(0, NPCGroup.Length);
 		NPCChoice = NPCGroup[NPCIndex];	
 		
-		GameObject TempUse6 = Instantiate (Sona, NPCChoice.transform.position, NPCChoice.transform.rotation) as GameObject;
-		TempUse6.transform.parent = NPCChoice.transform;
+		Instantiate (Sona, NPCChoice.transform.position, NPCChoice.transform.rotation).transform.parent = NPCChoice.transform;
 		
 		yield return new WaitForSeconds (0.5f);
 		
 		NPCIndex = Random.Range(0, NPCGroup.Length);
 		NPCChoice = NPCGroup[NPCIndex];	
 		
-		GameObject TempUse7 = Instantiate (Sona, NPCChoice.transform.position, NPCChoice.transform.rotation) as GameObject;
-		TempUse7.transform.parent = NPCChoice.transform;
+		Instantiate (Sona, NPCChoice.transform.position, NPCChoice.transform.rotation).transform.parent = NPCChoice.transform;
 				
 		yield return new WaitForSeconds (0.5f);
 		
 		NPCIndex = Random.Range(0, NPCGroup.Length);
 		NPCChoice = NPCGroup[NPCIndex];	
 		
-		GameObject TempUse8 = Instantiate (Sona, NPCChoice.transform.position, NPCChoice.transform.rotation) as GameObject;
-		TempUse8.transform.parent = NPCChoice.transform;
+		Instantiate (Sona, NPCChoice.transform.position, NPCChoice.transform.rotation).transform.parent = NPCChoice.transform;
 		
 		yield return new WaitForSeconds (0.5f);
 		
 		NPCIndex = Random.Range(0, NPCGroup.Length);
 		NPCChoice = NPCGroup[NPCIndex];	
 		
-		GameObject TempUse9 = Instantiate (Sona, NPCChoice.transform.position, NPCChoice.transform.rotation) as GameObject;
-		TempUse9.transform.parent = NPCChoice.transform;
+		Instantiate (Sona, NPCChoice.transform.position, NPCChoice.transform.rotation).transform.parent = NPCChoice.transform;
 
 		yield return new WaitForSeconds (0.5f);
 		
 		NPCIndex = Random.Range(0, NPCGroup.Length);
 		NPCChoice = NPCGroup[NPCIndex];	
 		
-		GameObject TempUse10 = Instantiate (Sona, NPCChoice.transform.position, NPCChoice.transform.rotation) as GameObject;
-		TempUse10.transform.parent = NPCChoice.transform;
+		Instantiate (Sona, NPCChoice.transform.position, NPCChoice.transform.rotation).transform.parent = NPCChoice.transform;
 
 		yield return new WaitForSeconds (0.5f);
 		
 		NPCIndex = Random.Range(0, NPCGroup.Length);
 		NPCChoice = NPCGroup[NPCIndex];	
 		
-		GameObject TempUse11 = Instantiate (Sona, NPCChoice.transform.position, NPCChoice.transform.rotation) as GameObject;
-		TempUse11.transform.parent = NPCChoice.transform;
+		Instantiate (Sona, NPCChoice.transform.position, NPCChoice.transform.rotation).transform.parent = NPCChoice.transform;
 		
 		yield return new WaitForSeconds (2);
 		
