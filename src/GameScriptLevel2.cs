@@ -70,13 +70,13 @@ public class GameScriptLevel2 : MonoBehaviour {
 		
 		// All follow-up triggers start hidden; FinishingLevel turns them on only after the exit
 		// has been opened.
-		foreach(GameObject EvolvedUnit in NowConvincedTriggers)
+		foreach(GameObject Trigger in NowConvincedTriggers)
 		{
-			EvolvedUnit.SetActive(false);
+			Trigger.SetActive(false);
 		}
-		foreach(GameObject NewAbilities in EvolutionParts)
+		foreach(GameObject Part in EvolutionParts)
 		{
-			NewAbilities.SetActive(false);
+			Part.SetActive(false);
 		}		
 		// Only evolution level 1 unlocks the first three parts; any other value leaves every part
 		// hidden, and EvolutionParts needs at least three entries.

@@ -49,9 +49,9 @@ public class GameScriptLevel3 : MonoBehaviour
 
         // Every part is hidden first, so only the ones chosen for the saved stage below end up
         // visible.
-        foreach (GameObject Part_L in EvolutionParts)
+        foreach (GameObject Part in EvolutionParts)
         {
-            Part_L.SetActive(false);
+            Part.SetActive(false);
         }
 
 

@@ -67,10 +67,10 @@ public class GameScriptLevel5 : MonoBehaviour {
 		AudioListener.volume = VolumeLevel / 100;
 
 		// disable all evolution parts when scene loads and allow them to show when they have been obtained during game play
-		foreach (GameObject Child in EvolutionParts)
+		foreach (GameObject Part in EvolutionParts)
 		{
 			// Everything is hidden first so that only the branch below decides what shows.
-			Child.SetActive(false);
+			Part.SetActive(false);
 		}
 		
 		// load all eloution body parts that have been obtained into the current scene

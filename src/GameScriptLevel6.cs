@@ -46,10 +46,10 @@ public class GameScriptLevel6 : MonoBehaviour
 		
 		// Hide every part first so only the parts for the saved level show, even if some were left
 		// active in the scene.
-		foreach (GameObject XP in EvolutionParts)
+		foreach (GameObject Part in EvolutionParts)
 		{
 			
-			XP.SetActive(false);
+			Part.SetActive(false);
 		}
 		
 		// Each evolution level shows a longer run of parts from index 0: level 1 shows 3 parts,

@@ -53,10 +53,10 @@ public class GameScriptLevel7 : MonoBehaviour
 		
 		// Hide all parts before showing the run for the saved evolution level. Level 4 uses
 		// indices 0-16, and levels outside 1-4 show none.
-		foreach (GameObject XP in EvolutionParts)
+		foreach (GameObject Part in EvolutionParts)
 		{
 			
-			XP.SetActive(false);
+			Part.SetActive(false);
 		}
 		
 		if (CurrentEvLevel ==1)

@@ -74,9 +74,9 @@ public class GameScriptLevel8 : MonoBehaviour
         AudioListener.volume = VolumeLevel/100;
 
         //Reset NPC evolution triggers
-        foreach (GameObject evl in EvolutionParts)
+        foreach (GameObject Part in EvolutionParts)
         {
-            evl.SetActive(false);
+            Part.SetActive(false);
         }
 
         //Level 1

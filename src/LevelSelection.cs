@@ -31,12 +31,12 @@ public class LevelSelection : MonoBehaviour {
 		
 		// Everything starts hidden; LevelPick then re-enables only the unlocked range, so a tablet
 		// left active in the scene cannot leak through.
-		foreach(GameObject Use in LevelTablets){
-			Use.SetActive(false);
+		foreach(GameObject Tablet in LevelTablets){
+			Tablet.SetActive(false);
 		}
 		
-		foreach(GameObject Texter in LevelNames){
-			Texter.SetActive(false);
+		foreach(GameObject LevelName in LevelNames){
+			LevelName.SetActive(false);
 		}
 		
 		LoadingImage.SetActive (false);

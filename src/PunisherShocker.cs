@@ -39,9 +39,9 @@ public class PunisherShocker : MonoBehaviour {
 
 		GameController = GameObject.FindWithTag("GameController");
 
-		foreach(GameObject i in Buttons){
-			i.GetComponent<Collider>().enabled = true;
-			i.GetComponent<PuzzleWallDoor>().enabled = true;
+		foreach(GameObject Button in Buttons){
+			Button.GetComponent<Collider>().enabled = true;
+			Button.GetComponent<PuzzleWallDoor>().enabled = true;
 		}
 	
 	}

@@ -100,8 +100,8 @@ public class WinnerPlay : MonoBehaviour {
 								
 		// Levels light cumulative parts: 3, 5, 8 and then 17 for level 4, so EvolutionParts needs
 		// at least 17 entries when level 4 is reached.
-		foreach(GameObject Use in EvolutionParts){
-			Use.SetActive (false);
+		foreach(GameObject Part in EvolutionParts){
+			Part.SetActive (false);
 		}
 		
 		if(CurrentEvLevel == 0){
@@ -297,9 +297,9 @@ public class WinnerPlay : MonoBehaviour {
 		
 		PlayerBody.GetComponent<Renderer> ().enabled = false;
 
-		foreach(GameObject Use in EvolutionParts){
+		foreach(GameObject Part in EvolutionParts){
 			// Every evolution part needs a Renderer, including the ones that were never activated.
-			Use.GetComponent<Renderer> ().enabled = false;	
+			Part.GetComponent<Renderer> ().enabled = false;	
 		}
 				
 		yield return new WaitForSeconds (4);
