@@ -45,7 +45,7 @@ public class LevelSelection : MonoBehaviour {
 		VolumeLevel = PlayerPrefs.GetFloat ("AudioVolume");
 		AudioListener.volume = VolumeLevel/100;
 		// MainCamera is replaced with this object here, so the object assigned in the inspector is
-		// used only by the speed reset on line 22. Everything after this line expects an
+		// used only by the speed reset at the top of Start. Everything after this line expects an
 		// OwnSmoothFollow on the object carrying this script.
 		MainCamera = this.gameObject;
 		// LevelPick must run after the camera reference is swapped, because it moves MainCamera
