@@ -171,8 +171,10 @@ public class GameScriptLevel2 : MonoBehaviour {
 	IEnumerator TheCells()
 	{
 		// The exit switch and completion trigger stay disabled from here until NPCWillHelp sees
-		// all four triggers used. They go off before the wait, so a talk that stops this
-		// coroutine early cannot leave them on.
+		// all four triggers used. They go off one frame in, after their own Start has switched
+		// them on, but before the wait, so a talk that stops this coroutine early cannot leave
+		// them on.
+		yield return null;
 		WarpDoorSwitch.GetComponent<Collider>().enabled = false;
 		TriggerComplete.GetComponent<Collider>().enabled = false;
 		

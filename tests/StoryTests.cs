@@ -301,8 +301,9 @@ public class LevelStoryTests : Scene
 	{
 		GameObject player = Body ("Player", "Player");
 		GameScriptLevel2 level = Level<GameScriptLevel2> ();
-		Add<Collider> (level.WarpDoorSwitch);
-		Add<Collider> (level.TriggerComplete);
+		// The exit switch and the completion zone switch their colliders on in their own Start,
+		// which here runs after the level's.
+		Door (level.WarpDoorSwitch);
 		GameObject[] helpers = { level.Trigger1, level.Trigger2, level.Trigger3, level.Trigger4 };
 		GameObject[] units = { level.Unit1, level.Unit2, level.Unit3, level.Unit4 };
 		Transform[] spots = { level.Location1, level.Location2, level.Location3, level.Location4 };
@@ -314,7 +315,7 @@ public class LevelStoryTests : Scene
 			spots [i].position = new Vector3 (i + 1, 0, 5);
 		}
 		level.AllOriginalTriggers = helpers;
-		GameObject complete = Zone (level.gameObject, "L2MissionComplete");
+		GameObject complete = level.TriggerComplete = Zone (level.gameObject, "L2MissionComplete");
 		GameObject cell = Zone (level.gameObject, "L2YourCell");
 		GameObject refusal = Zone (level.gameObject, "L2NPCNoHelp");
 		for (int i = 0; i < 4; i++) {
@@ -328,6 +329,7 @@ public class LevelStoryTests : Scene
 		Engine.Contact (player, cell, "OnTriggerEnter");
 		Engine.Run (2.1f);
 		Assert.False (level.WarpDoorSwitch.GetComponent<Collider> ().enabled);
+		Assert.False (complete.GetComponent<Collider> ().enabled);
 		Assert.False (level.NowConvincedTriggers [0].activeSelf);
 
 		Engine.Contact (player, helpers [0], "OnTriggerEnter");
@@ -336,6 +338,7 @@ public class LevelStoryTests : Scene
 		Assert.Equal (spots [0].position, units [0].transform.position);
 		Assert.Equal (Vector3.zero, units [1].transform.position);
 		Assert.False (level.WarpDoorSwitch.GetComponent<Collider> ().enabled);
+		Assert.False (complete.GetComponent<Collider> ().enabled);
 		Assert.True (level.VirtualJoy.GetComponent<FadeInAndOut> ().FadeIntoGame);
 
 		for (int i = 1; i < 4; i++)
