@@ -315,7 +315,8 @@ public class LevelStoryTests : Scene
 			spots [i].position = new Vector3 (i + 1, 0, 5);
 		}
 		level.AllOriginalTriggers = helpers;
-		GameObject complete = level.TriggerComplete = Zone (level.gameObject, "L2MissionComplete");
+		GameObject complete = Zone (level.gameObject, "L2MissionComplete");
+		level.TriggerComplete = complete;
 		GameObject cell = Zone (level.gameObject, "L2YourCell");
 		GameObject refusal = Zone (level.gameObject, "L2NPCNoHelp");
 		for (int i = 0; i < 4; i++) {
